@@ -4,7 +4,7 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using MulLang;
+using static ObroVel.MulLang;
 using Sunny.UI;
 using ObroVel.WinFormCtl;
 

@@ -1,5 +1,4 @@
 using Vlc.DotNet.Forms;
-using ObroVel.ControlPlus;
 using System.IO;
 using System.Windows.Forms;
 using System.Threading.Tasks;
@@ -23,7 +22,6 @@ using System.Threading;
 using System.Collections.Generic;
 using ObroVel.VituralKey;
 using Sunny.UI;
-using ObroVel.Other;
 
 using ObroVel.Net;
 using ObroVel.AppForm;
@@ -799,7 +797,7 @@ namespace ObroVel
         {
             MyPicture myPic = sender as MyPicture;
             this.UserModel = MainUserModel.Delete;
-            if (((IsA9W ? WinFormCtl.MessageForm.Show(LoadResFromKey("are you sure del it") + "\r\n" + myPic.Id) : MessageBox.Show(LoadResFromKey("are you sure del it") + "\r\n" + myPic.Id, LoadResFromKey("promt"), MessageBoxButtons.OKCancel))) == System.Windows.Forms.DialogResult.OK)
+            if (((IsA9W ? AppForm.MessageForm.Show(LoadResFromKey("are you sure del it") + "\r\n" + myPic.Id) : MessageBox.Show(LoadResFromKey("are you sure del it") + "\r\n" + myPic.Id, LoadResFromKey("promt"), MessageBoxButtons.OKCancel))) == System.Windows.Forms.DialogResult.OK)
             {
                 try
                 {

@@ -319,6 +319,7 @@ namespace ObroVel
             Dt.Columns.Add("PushType", typeof(int));
             Dt.Columns.Add("ImgQCode", typeof(System.Drawing.Image));
             Dt.Columns.Add("IsDisplayDefaultDevice", typeof(bool));
+            Dt.Columns.Add("ExportImgPath").MaxLength = 200;
             Dt.PrimaryKey = new[] { Dt.Columns["Id"] };
 
             SQLiteHelper.CreateTable(Dt);

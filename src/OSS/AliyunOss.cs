@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using Aliyun.OSS;
 using Aliyun.OSS.Common;
-using ObroVel.Models;
 
 namespace ObroVel.OSS
 {

@@ -12,7 +12,7 @@ namespace ObroVel.WinFormCtl
     /// </summary>
     public class PrettyButton : Button
     {
-        private ButtonState ControlState { get; set; }
+        private ControlState ControlState { get; set; }
 
         private int radius;
 
@@ -84,7 +84,7 @@ namespace ObroVel.WinFormCtl
             Width = 140;
             Height = 50;
             FlatAppearance.BorderSize = 0;
-            ControlState = ButtonState.Normal;
+            ControlState = ControlState.Normal;
             IsAutoForeColor = false;
             ForeColor = Color.White;
             SetStyle(ControlStyles.UserPaint | ControlStyles.ResizeRedraw |
@@ -95,13 +95,13 @@ namespace ObroVel.WinFormCtl
         protected override void OnMouseEnter(EventArgs e)
         {
             base.OnMouseEnter(e);
-            ControlState = ButtonState.Hover;
+            ControlState = ControlState.Hover;
         }
 
         protected override void OnMouseLeave(EventArgs e)
         {
             base.OnMouseLeave(e);
-            ControlState = ButtonState.Normal;
+            ControlState = ControlState.Normal;
         }
 
         bool downInclose;
@@ -116,7 +116,7 @@ namespace ObroVel.WinFormCtl
             {
                 // A press counts as inside the close icon only when ShowCloseIconWay is not Hide.
                 downInclose = ShowCloseIconWay != ShowCloseIconWay.Hide && _CloseIconRect.Contains(e.Location);
-                ControlState = ButtonState.Pressed;
+                ControlState = ControlState.Pressed;
             }
         }
 
@@ -130,12 +130,12 @@ namespace ObroVel.WinFormCtl
                 // released outside it goes to Normal.
                 if (ClientRectangle.Contains(e.Location))
                 {
-                    ControlState = ButtonState.Hover;
+                    ControlState = ControlState.Hover;
                     Invalidate();
                 }
                 else
                 {
-                    ControlState = ButtonState.Normal;
+                    ControlState = ControlState.Normal;
                 }
             }
         }
@@ -180,19 +180,19 @@ namespace ObroVel.WinFormCtl
             {
                 switch (this.ControlState)
                 {
-                    case ButtonState.Hover:
+                    case ControlState.Hover:
                         bgColor = HoverColor;
                         rectBgColor = bgColor;
                         break;
-                    case ButtonState.Pressed:
+                    case ControlState.Pressed:
                         bgColor = PressedColor;
                         rectBgColor = bgColor;
                         break;
-                    case ButtonState.Normal:
+                    case ControlState.Normal:
                         bgColor = NormalColor;
                         rectBgColor = bgColor;
                         break;
-                    case ButtonState.Selected:
+                    case ControlState.Selected:
                         bgColor = Color.Black;
                         rectBgColor = bgColor;
                         break;
