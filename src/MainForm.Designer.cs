@@ -99,8 +99,25 @@ namespace ObroVel
 
         [DllImport("user32.dll")]
         static extern int ReleaseCapture();
-        [DllImport("user32")]
-        public static extern void keybd_event(byte bVk, byte bScan, int dwFlags, int dwExtraInfo);
+        [DllImport("user32", EntryPoint = "keybd_event")]
+        static extern void keybd_event_user32(byte bVk, byte bScan, int dwFlags, int dwExtraInfo);
+
+        /// <summary>
+        /// user32's keybd_event; where user32 is missing (Mono), a stand-in presses Enter (13) or
+        /// Esc (27) in the open dialog.
+        /// </summary>
+        public static void keybd_event(byte bVk, byte bScan, int dwFlags, int dwExtraInfo)
+        {
+            try
+            {
+                keybd_event_user32(bVk, bScan, dwFlags, dwExtraInfo);
+            }
+            catch (DllNotFoundException)
+            {
+                var dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                dialog?.BeginInvoke((Action)(() => dialog.DialogResult = bVk == 13 ? DialogResult.OK : DialogResult.Cancel));
+            }
+        }
 
         public enum TernaryRasterOperations : uint
         {
@@ -635,7 +652,7 @@ namespace ObroVel
                                                   Bitmap bmp = this.videoSourcePlayerCamera.GetCurrentVideoFrame();
                                                   picture.Image = bmp;
 
-                                                  bmp.Save(videoFileFullPath + "\\thump\\" + id + ".jpg");
+                                                  bmp.Save((videoFileFullPath + "\\thump\\" + id + ".jpg").Replace('\\', '/'));
                                                   picture.SizeMode = PictureBoxSizeMode.StretchImage;
                                                   picture.SetBounds(0, 0, (this.uiFlowLayoutPanelPicture.Width - 20) / 2 - 10, Is4_3Monitor ? 80 : 120);
                                                   picture.OnClosing += VideoBox_OnClosing;
@@ -680,7 +697,7 @@ namespace ObroVel
                                     dr["Age"] = this.uiTextBoxAge.Text;
                                     dr["Mobil"] = this.uiTextBoxMobil.Text;
                                     dr["CheckTime"] = System.DateTime.Now;
-                                    dr["PID"] = this.PID;
+                                    dr["PID"] = this.PID ?? DBNull.Value;
                                     dt.Rows.Add(dr);
                                     SQLiteHelper.SaveOneDataTable(dt);
 
@@ -1047,14 +1064,14 @@ namespace ObroVel
                     {
                         string path = $"{VideoRootPath}\\{datestr}\\{this.uiTextBoxName.Text}\\";
                         pictureBox.Image = (Bitmap)MainForm.ReadImageFile(path + "\\thump\\" + pictureBox.Id + ".jpg");
-                        var existMp4 = File.Exists(path + "\\" + pictureBox.Id + ".MP4");
+                        var existMp4 = File.Exists(path + "\\" + pictureBox.Id + ".mp4");
                         if (pictureBox.Image != null & existMp4)
                         {
                             pictureBox.OnClosing += VideoBox_OnClosing;
                             pictureBox.DoubleClick += VideoBox_DoubleClick;
                             pictureBox.OnDeleted += this.VideoBox_OnDeleted;
                             pictureBox.IsSelected = true;
-                            pictureBox.FileFullPath = path + "\\" + pictureBox.Id + ".MP4";
+                            pictureBox.FileFullPath = path + "\\" + pictureBox.Id + ".mp4";
                             this.uiFlowLayoutPanelVideo.Controls.Add(pictureBox);
                         }
                     }
@@ -1671,10 +1688,10 @@ namespace ObroVel
                 Directory.CreateDirectory(picFileFullPath);
             }
             picFileFullPath = picFileFullPath + "\\" + id + ".jpg";
-            bmp.Save(picFileFullPath, ImageFormat.Jpeg);
+            bmp.Save(picFileFullPath.Replace('\\', '/'), ImageFormat.Jpeg);
             if (!AppConfig.IsNetVer && ExportImgPath.Length > 0)
             {
-                bmp.Save(ExportImgPath + "\\" + id + ".jpg", ImageFormat.Jpeg);
+                bmp.Save((ExportImgPath + "\\" + id + ".jpg").Replace('\\', '/'), ImageFormat.Jpeg);
             }
 
             MyPicture picture = null;
@@ -1770,7 +1787,7 @@ namespace ObroVel
                 Directory.CreateDirectory(picFileFullPath);
             }
             picFileFullPath = picFileFullPath + "\\" + id + ".jpg";
-            bmp.Save(picFileFullPath, ImageFormat.Jpeg);
+            bmp.Save(picFileFullPath.Replace('\\', '/'), ImageFormat.Jpeg);
             {
                 var idToday = SQLiteHelper.ExecuteScalar("select id from  Treatment where  date(CheckTime)=date('now') and pid=" + drP["Id"]?.ToString(), null);
                 if (idToday == DBNull.Value || idToday == null)
@@ -3209,7 +3226,7 @@ namespace ObroVel
             this.uiTextBoxName.Name = "uiTextBoxName";
             this.uiTextBoxName.Size = new System.Drawing.Size(82, 22);
             this.uiTextBoxName.TabIndex = 16;
-            this.uiTextBoxName.Text = "Demo";
+            this.uiTextBoxName.Text = "demo";
             this.uiTextBoxName.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
             // labelClose

@@ -47,12 +47,12 @@ namespace AForge.Controls
 
         public Bitmap GetCurrentVideoFrame()
         {
-            lock (sync) return current == null ? null : new Bitmap(current);
+            lock (sync) return (Bitmap)current?.Clone();
         }
 
         void OnSourceFrame(object sender, NewFrameEventArgs e)
         {
-            var frame = new Bitmap(e.Frame);
+            var frame = (Bitmap)e.Frame.Clone();
             NewFrame?.Invoke(this, ref frame);
             lock (sync)
             {

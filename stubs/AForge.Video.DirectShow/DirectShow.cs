@@ -6,6 +6,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -81,10 +82,19 @@ namespace AForge.Video.DirectShow
 
         void Run()
         {
-            var frames = files.Select(f => { using (var img = Image.FromFile(f)) return new Bitmap(img); }).ToList();
+            // A camera delivers 24-bit RGB frames.
+            var frames = files.Select(f =>
+            {
+                using (var img = Image.FromFile(f))
+                {
+                    var frame = new Bitmap(img.Width, img.Height, PixelFormat.Format24bppRgb);
+                    using (var g = Graphics.FromImage(frame)) g.DrawImage(img, 0, 0, img.Width, img.Height);
+                    return frame;
+                }
+            }).ToList();
             for (int i = 0; !stop; i++)
             {
-                using (var frame = new Bitmap(frames[i % frames.Count]))
+                using (var frame = (Bitmap)frames[i % frames.Count].Clone())
                     NewFrame?.Invoke(this, new NewFrameEventArgs(frame));
                 Thread.Sleep(40);
             }

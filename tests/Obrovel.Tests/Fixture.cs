@@ -40,7 +40,7 @@ namespace Obrovel.Tests
                     using (var bmp = new System.Drawing.Bitmap(320, 240))
                     {
                         using (var g = System.Drawing.Graphics.FromImage(bmp)) g.Clear(System.Drawing.Color.SteelBlue);
-                        bmp.SetPixel(0, 0, System.Drawing.Color.Red);
+                        using (var g = System.Drawing.Graphics.FromImage(bmp)) g.FillRectangle(System.Drawing.Brushes.Red, 0, 0, 40, 40);
                         bmp.Save(Path.Combine(dir, "frame.png"), System.Drawing.Imaging.ImageFormat.Png);
                     }
                 }

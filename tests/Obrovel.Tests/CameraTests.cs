@@ -1,0 +1,214 @@
+using System;
+using System.Data;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using ObroVel;
+using ObroVel.WinFormCtl;
+using Xunit;
+
+namespace Obrovel.Tests
+{
+    [Collection("app")]
+    public class CameraTests
+    {
+        static string Today => DateTime.Now.ToString("yyyyMMdd");
+        static string Data => Path.Combine(Application.StartupPath, "ObrovelData");
+
+        static void Click(MainForm form, string name) => Fixture.Find<Button>(form, name).PerformClick();
+
+        static Control.ControlCollection Pictures(MainForm form) => Fixture.Find<Sunny.UI.UIFlowLayoutPanel>(form, "uiFlowLayoutPanelPicture").FlowLayoutPanel.Controls;
+
+        static Control.ControlCollection Videos(MainForm form) => Fixture.Find<Sunny.UI.UIFlowLayoutPanel>(form, "uiFlowLayoutPanelVideo").FlowLayoutPanel.Controls;
+
+        static long Count(string sql) => Convert.ToInt64(SQLiteHelper.ExecuteScalar(sql));
+
+        /// <summary>Takes a photo and waits until its TreatmentFiles row is written.</summary>
+        static void TakePhoto(MainForm form, Action press = null)
+        {
+            long before = Count("select count(*) from TreatmentFiles where cls=1");
+            Fixture.Pump(120);
+            (press ?? (() => Click(form, "imageButtonTakephoto")))();
+            Assert.True(Fixture.WaitFor(() => Count("select count(*) from TreatmentFiles where cls=1") > before));
+        }
+
+        [Fact]
+        public void MirrorAndFlipTurnTheLivePictureAndToggleOff()
+        {
+            var form = Fixture.StartMainForm();
+            try
+            {
+                var camera = Fixture.Find<AForge.Controls.VideoSourcePlayer>(form, "videoSourcePlayerCamera");
+                Color Corner(int x, int y) { Fixture.Pump(200); using (var f = camera.GetCurrentVideoFrame()) return f.GetPixel(5 + x * (f.Width - 11), 5 + y * (f.Height - 11)); }
+                Assert.Equal(Color.Red.ToArgb(), Corner(0, 0).ToArgb());
+                Click(form, "imageButtonHorizon");
+                Assert.Equal(Color.Red.ToArgb(), Corner(1, 0).ToArgb());
+                Click(form, "imageButtonVertic");
+                Assert.Equal(Color.Red.ToArgb(), Corner(0, 1).ToArgb());
+                Click(form, "imageButtonVertic");
+                Assert.Equal(Color.Red.ToArgb(), Corner(0, 0).ToArgb());
+            }
+            finally { Fixture.Stop(form); }
+        }
+
+        [Fact]
+        public void APhotoIsSavedListedAndRecorded()
+        {
+            var form = Fixture.StartMainForm();
+            var export = Path.Combine(Data, "exported");
+            try
+            {
+                TakePhoto(form);
+                var first = (MyPicture)Pictures(form)[0];
+                Assert.True(first.IsSelected);
+                Assert.True(File.Exists(Path.Combine(Data, "pic", Today, "demo", first.Id + ".jpg")));
+                Assert.Equal("demo", SQLiteHelper.ExecuteScalar("select Name from Patient"));
+                Assert.Equal(1L, Count("select count(*) from Treatment where date(CheckTime)=date('now')"));
+
+                Directory.CreateDirectory(export);
+                MainForm.ExportImgPath = export;
+                TakePhoto(form, () => form.MainForm_KeyDown(form, new KeyEventArgs(Keys.Enter)));
+                TakePhoto(form, () => form.DoButtonEvent(ButtonCommandType.Key0_Click));
+                Assert.Equal(3, Pictures(form).Count);
+                Assert.Equal(2, Directory.GetFiles(export).Length);
+                Assert.Equal(1L, Count("select count(*) from Treatment"));
+                Assert.Equal(3L, Count("select count(*) from TreatmentFiles where cls=1"));
+            }
+            finally { MainForm.ExportImgPath = string.Empty; Fixture.Stop(form); }
+        }
+
+        [Fact]
+        public void AVideoIsRecordedAsAnMp4AndPlayedBack()
+        {
+            var form = Fixture.StartMainForm();
+            try
+            {
+                var button = Fixture.Find<ImageButton>(form, "imageButtonRecordVideo");
+                button.PerformClick();
+                Assert.Equal(Color.Orange, button.BackColor);
+                Fixture.Pump(1500);
+                var camera = Fixture.Find<AForge.Controls.VideoSourcePlayer>(form, "videoSourcePlayerCamera");
+                using (var frame = camera.GetCurrentVideoFrame())
+                    Assert.Contains(Enumerable.Range(0, frame.Width * 30).Select(i => frame.GetPixel(i % frame.Width, 5 + i / frame.Width)), c => c.R > 180 && c.G > 180 && c.B < 120);
+                form.MainForm_KeyDown(form, new KeyEventArgs(Keys.F8));
+                Assert.Equal(Color.Transparent, button.BackColor);
+                Fixture.Pump(500);
+
+                var folder = Path.Combine(Data, "video", Today, "demo");
+                var mp4 = Directory.GetFiles(folder, "*.mp4").Single();
+                Assert.True(File.Exists(Path.Combine(folder, "thump", Path.GetFileNameWithoutExtension(mp4) + ".jpg")));
+                Assert.Single(Videos(form));
+                Assert.True(Fixture.WaitFor(() => Count("select count(*) from TreatmentFiles where cls=2") == 1));
+                var probe = Process.Start(new ProcessStartInfo("ffprobe", $"-v error -count_frames -select_streams v:0 -show_entries stream=nb_read_frames -of csv=p=0 \"{mp4}\"") { RedirectStandardOutput = true, UseShellExecute = false });
+                Assert.True(int.Parse(probe.StandardOutput.ReadToEnd().Trim()) > 5);
+
+                var player = Fixture.Find<Vlc.DotNet.Forms.VlcControl>(form, "vlcControlHisMp4");
+                Fixture.Call(Videos(form)[0], "OnDoubleClick", EventArgs.Empty);
+                Assert.True(player.IsPlaying);
+                Click(form, "imageButtonTakephoto");
+                Assert.False(player.IsPlaying);
+            }
+            finally { Fixture.Stop(form); }
+        }
+
+        [Fact]
+        public void FourPhotosMakeOneTiledPhoto()
+        {
+            var form = Fixture.StartMainForm();
+            try
+            {
+                Click(form, "imageButton4Grid");
+                for (int i = 0; i < 3; i++) { Fixture.Pump(120); Click(form, "imageButtonTakephoto"); }
+                Assert.Empty(Pictures(form));
+                form.MainForm_KeyDown(form, new KeyEventArgs(Keys.F11));
+                Fixture.Pump(120); Click(form, "imageButtonTakephoto");
+                Fixture.Pump(120); Click(form, "imageButtonTakephoto");
+                Assert.Empty(Pictures(form));
+                // The four tiles are full; the next press saves them as one photo.
+                TakePhoto(form);
+                Assert.Single(Pictures(form));
+                form.DoButtonEvent(ButtonCommandType.Key2_Click);
+                Assert.Equal(Color.Transparent, Fixture.Find<ImageButton>(form, "imageButton4Grid").BackColor);
+            }
+            finally { Fixture.Stop(form); }
+        }
+
+        [Fact]
+        public void FullScreenShowsOnlyTheLivePictureUntilEsc()
+        {
+            var form = Fixture.StartMainForm();
+            try
+            {
+                var camera = Fixture.Find<AForge.Controls.VideoSourcePlayer>(form, "videoSourcePlayerCamera");
+                var container = camera.Parent;
+                Click(form, "imageButtonMaxVideo");
+                Assert.Same(form, camera.Parent);
+                Assert.False(Fixture.Find<Panel>(form, "panelTitle").Visible);
+                form.MainForm_KeyDown(form, new KeyEventArgs(Keys.Escape));
+                Assert.Same(container, camera.Parent);
+                Assert.True(Fixture.Find<Panel>(form, "panelTitle").Visible);
+                Click(form, "imageButtonMaxVideo");
+                form.DoButtonEvent(ButtonCommandType.Key2_Click);
+                Assert.Same(container, camera.Parent);
+            }
+            finally { Fixture.Stop(form); }
+        }
+
+        [Fact]
+        public void ThumbnailsShowLargeAndStepWithTheKeys()
+        {
+            var form = Fixture.StartMainForm();
+            try
+            {
+                for (int i = 0; i < 3; i++) TakePhoto(form);
+                var photo = Fixture.Find<PictureBox>(form, "pictureBoxPhoto");
+                var pics = Pictures(form).Cast<MyPicture>().ToList();
+                Fixture.Call(pics[1], "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 60, 0));
+                Assert.Equal(pics[1].FileFullPath, photo.Tag);
+                form.MainForm_KeyDown(form, new KeyEventArgs(Keys.F11));
+                Assert.Equal(pics[2].FileFullPath, photo.Tag);
+                form.MainForm_KeyDown(form, new KeyEventArgs(Keys.F9));
+                form.MainForm_KeyDown(form, new KeyEventArgs(Keys.F9));
+                Assert.Equal(pics[0].FileFullPath, photo.Tag);
+            }
+            finally { Fixture.Stop(form); }
+        }
+
+        [Fact]
+        public void DeletingAPhotoAsksThenRemovesFileAndRow()
+        {
+            var form = Fixture.StartMainForm();
+            try
+            {
+                for (int i = 0; i < 3; i++) TakePhoto(form);
+                var pics = Pictures(form).Cast<MyPicture>().ToList();
+                Fixture.Call(pics[0], "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 60, 0));
+                using (new DialogAnswerer(DialogResult.Cancel))
+                {
+                    Fixture.Call(pics[0], "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, pics[0].Width - 5, 5, 0));
+                    Fixture.Call(pics[0], "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, pics[0].Width - 5, 5, 0));
+                }
+                Assert.Equal(3, Pictures(form).Count);
+                using (var answerer = new DialogAnswerer(DialogResult.OK))
+                {
+                    Fixture.Call(pics[0], "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, pics[0].Width - 5, 5, 0));
+                    Fixture.Call(pics[0], "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, pics[0].Width - 5, 5, 0));
+                    Assert.NotEmpty(answerer.Seen);
+                }
+                Assert.Equal(2, Pictures(form).Count);
+                Assert.False(File.Exists(pics[0].FileFullPath));
+                Assert.Equal(2L, Count("select count(*) from TreatmentFiles"));
+                Assert.Equal(pics[1].FileFullPath, Fixture.Find<PictureBox>(form, "pictureBoxPhoto").Tag);
+
+                using (new DialogAnswerer(DialogResult.OK))
+                    form.MainForm_KeyDown(form, new KeyEventArgs(Keys.F10));
+                Assert.Single(Pictures(form));
+                Assert.False(File.Exists(pics[1].FileFullPath));
+                Assert.Equal(1L, Count("select count(*) from TreatmentFiles"));
+            }
+            finally { Fixture.Stop(form); }
+        }
+    }
+}
