@@ -2534,6 +2534,8 @@ namespace ObroVel
                 {
                     Bitmap bmp = MainForm.ReadImageFile(itm);
                     AddMypicture(bmp, uiTextBoxName.Text);
+                    // Ids are the time to a tenth of a second; the next file waits for a new one.
+                    Thread.Sleep(100);
                 }
 
             }

@@ -109,6 +109,15 @@ namespace Obrovel.Tests
                 Assert.True(player.IsPlaying);
                 Click(form, "imageButtonTakephoto");
                 Assert.False(player.IsPlaying);
+
+                var video = (MyPicture)Videos(form)[0];
+                using (new DialogAnswerer(DialogResult.OK))
+                {
+                    Fixture.Call(video, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, video.Width - 5, 5, 0));
+                    Fixture.Call(video, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, video.Width - 5, 5, 0));
+                }
+                Assert.False(File.Exists(mp4));
+                Assert.Empty(Videos(form));
             }
             finally { Fixture.Stop(form); }
         }
@@ -209,6 +218,75 @@ namespace Obrovel.Tests
                 Assert.Equal(1L, Count("select count(*) from TreatmentFiles"));
             }
             finally { Fixture.Stop(form); }
+        }
+
+        [Fact]
+        public void ImportedPicturesBecomePhotosOfTheCurrentPatient()
+        {
+            var form = Fixture.StartMainForm();
+            try
+            {
+                var files = new[] { "a.jpg", "b.png" }.Select(n => Path.Combine(Fixture.BinDir, n)).ToArray();
+                foreach (var f in files) using (var bmp = new Bitmap(64, 48)) bmp.Save(f, f.EndsWith("png") ? System.Drawing.Imaging.ImageFormat.Png : System.Drawing.Imaging.ImageFormat.Jpeg);
+                using (new DialogAnswerer(DialogResult.OK, d => Fixture.ChooseFiles(d, files)))
+                    Fixture.Field<ToolStripMenuItem>(form, "导入影像ToolStripMenuItem").PerformClick();
+                Assert.Equal(2, Pictures(form).Count);
+                Assert.True(Fixture.WaitFor(() => Count("select count(*) from TreatmentFiles where cls=1") == 2));
+                Assert.Equal(2, Directory.GetFiles(Path.Combine(Data, "pic", Today, "demo")).Length);
+            }
+            finally { Fixture.Stop(form); }
+        }
+
+        [Fact]
+        public void TheNextStartListsTheLastExaminationAgain()
+        {
+            var form = Fixture.StartMainForm();
+            try
+            {
+                TakePhoto(form);
+                Fixture.Find<Button>(form, "imageButtonRecordVideo").PerformClick();
+                Fixture.Pump(800);
+                Fixture.Find<Button>(form, "imageButtonRecordVideo").PerformClick();
+                Assert.True(Fixture.WaitFor(() => Count("select count(*) from TreatmentFiles where cls=2") == 1));
+            }
+            finally { Fixture.Stop(form); }
+            var again = new MainForm();
+            again.Show();
+            try
+            {
+                Fixture.Pump(500);
+                Assert.Single(Pictures(again));
+                Assert.Single(Videos(again));
+                Assert.Equal("demo", Fixture.Find<Label>(again, "uiTextBoxName").Text);
+            }
+            finally { Fixture.Stop(again); }
+        }
+
+        [Fact]
+        public void TheCamerasOwnKeysGiveTheSameCommands()
+        {
+            Environment.SetEnvironmentVariable("CAPTURE_STANDIN_TYPE", "1");
+            var form = Fixture.StartMainForm();
+            try
+            {
+                void Press(int address, int bit, int ms)
+                {
+                    CaptureSDK.WriteDsp(address, 0xFFFF & ~bit, 0);
+                    Fixture.Pump(ms);
+                    CaptureSDK.WriteDsp(address, 0xFFFF, 0);
+                    Fixture.Pump(700);
+                }
+                Fixture.Pump(600);
+                Press(0x1048, 0x08, 300);
+                Assert.True(Fixture.WaitFor(() => Pictures(form).Count == 1));
+                Press(0x1048, 0x08, 1400);
+                Assert.Equal(Color.Orange, Fixture.Find<ImageButton>(form, "imageButtonRecordVideo").BackColor);
+                Press(0x1048, 0x08, 1400);
+                Assert.Equal(Color.Transparent, Fixture.Find<ImageButton>(form, "imageButtonRecordVideo").BackColor);
+                Press(0x1048, 0x02, 1400);
+                Assert.Equal(0xFFFF ^ 0x08, CaptureSDK.ReadDsp(0x1006, 0));
+            }
+            finally { Environment.SetEnvironmentVariable("CAPTURE_STANDIN_TYPE", null); Fixture.Stop(form); }
         }
     }
 }

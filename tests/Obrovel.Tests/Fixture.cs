@@ -111,6 +111,17 @@ namespace Obrovel.Tests
 
         public static T Find<T>(Control root, string name) where T : Control => (T)root.Controls.Find(name, true).Single();
 
+        /// <summary>Types the paths into an open-file dialog and presses its Open button.</summary>
+        public static void ChooseFiles(Form dialog, params string[] paths)
+        {
+            var all = new List<Control>();
+            void Walk(Control c) { all.Add(c); foreach (Control k in c.Controls) Walk(k); }
+            Walk(dialog);
+            all.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList && !(c.GetType().Name == "DirComboBox")).Text =
+                paths.Length == 1 ? paths[0] : string.Join(" ", paths.Select(p => "\"" + p + "\""));
+            all.OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
+        }
+
         public static T Field<T>(object owner, string name) =>
             (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
 
