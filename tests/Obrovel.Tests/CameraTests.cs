@@ -244,6 +244,7 @@ namespace Obrovel.Tests
             try
             {
                 TakePhoto(form);
+                Fixture.Pump(150);
                 Fixture.Find<Button>(form, "imageButtonRecordVideo").PerformClick();
                 Fixture.Pump(800);
                 Fixture.Find<Button>(form, "imageButtonRecordVideo").PerformClick();
