@@ -102,14 +102,14 @@ namespace ObroVel
             {
                 Directory.CreateDirectory(MainForm.RootPath);
             }
-            // Pictures and videos use fixed subfolders, e.g. root D:\Data gives D:\Data\Pic and
+            // Pictures and videos use fixed subfolders, e.g. root D:\Data gives D:\Data\pic and
             // D:\Data\video.
-            MainForm.PicRootPath = MainForm.RootPath + "\\Pic";
+            MainForm.PicRootPath = MainForm.RootPath + "\\pic";
             MainForm.VideoRootPath = MainForm.RootPath + "\\video";
             MainForm.ExportImgPath = this.uiComboBoxExport.Text;
             // Each folder is created only when missing; CreateDirectory also creates any missing
             // parent folders.
-            if (!Directory.Exists(MainForm.ExportImgPath))
+            if (MainForm.ExportImgPath.Length > 0 && !Directory.Exists(MainForm.ExportImgPath))
             {
                 Directory.CreateDirectory(MainForm.ExportImgPath);
             }

@@ -446,7 +446,6 @@ namespace ObroVel
                     // localized resource strings, so these titles must equal those strings.
                     lnkBtn.Text = titles[i];
                     lnkBtn.Dock = DockStyle.Fill;
-                    lnkBtn.TextAlign = ContentAlignment.MiddleCenter;
                     lnkBtn.AutoSize = true;
                     lnkBtn.BackColor = Color.Transparent;
                     this.bufferedTableLayoutGrid.Controls.Add(lnkBtn, i, currentRow);

@@ -112,7 +112,7 @@ namespace ObroVel
             {
                 keybd_event_user32(bVk, bScan, dwFlags, dwExtraInfo);
             }
-            catch (DllNotFoundException)
+            catch (Exception e) when (e is DllNotFoundException || e is EntryPointNotFoundException)
             {
                 var dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
                 dialog?.BeginInvoke((Action)(() => dialog.DialogResult = bVk == 13 ? DialogResult.OK : DialogResult.Cancel));

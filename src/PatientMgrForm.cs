@@ -146,7 +146,7 @@ namespace ObroVel
             uiTextBoxName.Text = uiTextBoxName.Text.Trim();
             List<SQLiteParameter> r = new List<SQLiteParameter> {
                     new SQLiteParameter { ParameterName="@Start", Value=uiDatePickerStart.Value.Date, DbType=DbType.DateTime } ,
-                    new SQLiteParameter { ParameterName="@End", Value=uiDatePickerEnd.Value.Date.AddDays(1), DbType=DbType.DateTime },
+                    new SQLiteParameter { ParameterName="@end", Value=uiDatePickerEnd.Value.Date.AddDays(1), DbType=DbType.DateTime },
                     new SQLiteParameter { ParameterName="@PID", Value=PID ?? DBNull.Value }
                 };
             // An empty box drops both the clause and its parameter, so that filter is not applied.
@@ -259,9 +259,40 @@ namespace ObroVel
         private const int WM_NCLBUTTONDOWN = 0xA1;
         private const int HTCAPTION = 2;
         [DllImport("user32.dll", EntryPoint = "SendMessageA")]
-        private static extern int SendMessage(int hwnd, int wMsg, int wParam, int lParam);
-        [DllImport("user32.dll")]
-        private static extern int ReleaseCapture();
+        private static extern int SendMessageUser32(int hwnd, int wMsg, int wParam, int lParam);
+        [DllImport("user32.dll", EntryPoint = "ReleaseCapture")]
+        private static extern int ReleaseCaptureUser32();
+
+        /// <summary>
+        /// user32's SendMessage; where user32 is missing (Mono) this stand-in does nothing, so the
+        /// form stays where it is.
+        /// </summary>
+        private static int SendMessage(int hwnd, int wMsg, int wParam, int lParam)
+        {
+            try
+            {
+                return SendMessageUser32(hwnd, wMsg, wParam, lParam);
+            }
+            catch (Exception e) when (e is DllNotFoundException || e is EntryPointNotFoundException)
+            {
+                return 0;
+            }
+        }
+
+        /// <summary>
+        /// user32's ReleaseCapture; where user32 is missing (Mono) this stand-in does nothing.
+        /// </summary>
+        private static int ReleaseCapture()
+        {
+            try
+            {
+                return ReleaseCaptureUser32();
+            }
+            catch (Exception e) when (e is DllNotFoundException || e is EntryPointNotFoundException)
+            {
+                return 0;
+            }
+        }
 
         private void bufferedPanel1_MouseDown(object sender, MouseEventArgs e)
         {
@@ -282,7 +313,7 @@ namespace ObroVel
             uiTextBoxName.Text = uiTextBoxName.Text.Trim();
             List<SQLiteParameter> r = new List<SQLiteParameter> {
                     new SQLiteParameter { ParameterName="@Start", Value=uiDatePickerStart.Value.Date, DbType=DbType.DateTime } ,
-                    new SQLiteParameter { ParameterName="@End", Value=uiDatePickerEnd.Value.Date.AddDays(1), DbType=DbType.DateTime },
+                    new SQLiteParameter { ParameterName="@end", Value=uiDatePickerEnd.Value.Date.AddDays(1), DbType=DbType.DateTime },
                     new SQLiteParameter { ParameterName="@PID", Value=PID ?? DBNull.Value }
                 };
             string namesql = uiTextBoxName.Text.Length == 0 ? "" : "and name like @Name";

@@ -107,7 +107,7 @@ namespace ObroVel.AppForm
                     row["Id"] = TempId;
                 }
 
-                row["knd"] = uiComboBoxKnd.Text;
+                row["knd"] = uiComboBoxKnd.SelectedIndex;
                 row["Name"] = this.uiTextBoxName.Text;
                 row["Result"] = this.uiRichTextBoxResult.Text;
                 row["Advice"] = this.uiRichTextBoxAdvice.Text;
@@ -167,7 +167,7 @@ namespace ObroVel.AppForm
                     uiRichTextBoxResult.Text = row["Result"].ToString();
                     // "Knd" and "knd" reach the same column, since DataRow column lookup falls
                     // back to a case-insensitive match.
-                    uiComboBoxKnd.Text = row["Knd"].ToString();
+                    uiComboBoxKnd.SelectedIndex = Convert.ToInt32(row["Knd"]);
                 }
             }
         }

@@ -146,7 +146,8 @@ namespace Obrovel.Tests
                 foreach (var form in Application.OpenForms.Cast<Form>().Where(f => !keep.Contains(f) && f.Visible && f.Modal).ToList())
                 {
                     Seen.Add(form.GetType().Name + ": " + Describe(form));
-                    inspect?.Invoke(form);
+                    try { inspect?.Invoke(form); }
+                    catch (Exception ex) { Seen.Add("inspect failed: " + ex); }
                     form.DialogResult = Answer(form);
                     form.Close();
                 }
