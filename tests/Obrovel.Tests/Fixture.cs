@@ -129,26 +129,30 @@ namespace Obrovel.Tests
             owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(owner, args);
     }
 
-    /// <summary>Closes every modal dialog that opens while it lives, answering with the given result, and notes what each said.</summary>
+    /// <summary>Closes every modal dialog that opens while it lives, answering with the given result (None: the inspection closes it), and notes what each said.</summary>
     public sealed class DialogAnswerer : IDisposable
     {
         readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
-        readonly HashSet<Form> keep;
+        readonly HashSet<Form> keep, handled;
         public readonly List<string> Seen = new List<string>();
         public Func<Form, DialogResult> Answer;
 
         public DialogAnswerer(DialogResult result = DialogResult.OK, Action<Form> inspect = null)
         {
             keep = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+            handled = new HashSet<Form>();
             Answer = f => result;
             timer.Tick += (s, e) =>
             {
-                foreach (var form in Application.OpenForms.Cast<Form>().Where(f => !keep.Contains(f) && f.Visible && f.Modal).ToList())
+                foreach (var form in Application.OpenForms.Cast<Form>().Where(f => !keep.Contains(f) && !handled.Contains(f) && f.Visible && f.Modal).ToList())
                 {
+                    handled.Add(form);
                     Seen.Add(form.GetType().Name + ": " + Describe(form));
                     try { inspect?.Invoke(form); }
                     catch (Exception ex) { Seen.Add("inspect failed: " + ex); }
-                    form.DialogResult = Answer(form);
+                    var answer = Answer(form);
+                    if (answer == DialogResult.None) continue;
+                    form.DialogResult = answer;
                     form.Close();
                 }
             };
