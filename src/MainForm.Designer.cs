@@ -2492,11 +2492,11 @@ namespace ObroVel
                 string picFileFullPath = $"{PicRootPath}\\{picRootPath}\\{uiTextBoxName.Text}"; ;
                 if (Directory.Exists(picFileFullPath))
                 {
-                    i.Arguments = picFileFullPath;
+                    i.Arguments = "\"" + picFileFullPath + "\"";
                 }
                 else
                 {
-                    i.Arguments = PicRootPath;
+                    i.Arguments = "\"" + PicRootPath + "\"";
                 }
                 Process.Start(i);
             }
@@ -2512,11 +2512,11 @@ namespace ObroVel
                 string picFileFullPath = $"{VideoRootPath}\\{picRootPath}\\";
                 if (Directory.Exists(picFileFullPath))
                 {
-                    i.Arguments = picFileFullPath;
+                    i.Arguments = "\"" + picFileFullPath + "\"";
                 }
                 else
                 {
-                    i.Arguments = VideoRootPath;
+                    i.Arguments = "\"" + VideoRootPath + "\"";
                 }
                 Process.Start(i);
             }
@@ -2690,11 +2690,11 @@ namespace ObroVel
                 var dirtPath = Application.StartupPath + "\\" + devid;
                 if (Directory.Exists(dirtPath))
                 {
-                    i.Arguments = dirtPath;
+                    i.Arguments = "\"" + dirtPath + "\"";
                 }
                 else
                 {
-                    i.Arguments = PicRootPath;
+                    i.Arguments = "\"" + PicRootPath + "\"";
                 }
                 Process.Start(i);
             }
