@@ -355,7 +355,7 @@ namespace ObroVel
         }
         private void listen()
         {
-            Socket socket = new Socket(AddressFamily.Unspecified, SocketType.Stream, ProtocolType.Tcp);
+            Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 
 
             IPEndPoint point = new IPEndPoint(IPAddress.Any, port);

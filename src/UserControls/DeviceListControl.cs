@@ -13,6 +13,7 @@ namespace ObroVel.UserControls
     {
         private readonly DataGridView grid;
         private bool isDisplayDefaultDevice;
+        private int selectedIndex = -1;
 
         public DeviceListControl()
         {
@@ -41,7 +42,6 @@ namespace ObroVel.UserControls
             grid.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = "ConnInfo", Name = "ConnInfo", ReadOnly = true });
             grid.Columns.Add(new DataGridViewCheckBoxColumn { DataPropertyName = "IsDefaultDevice", Name = "IsDefaultDevice", Visible = false });
             grid.CellClick += Grid_CellClick;
-            grid.DataBindingComplete += (s, e) => grid.ClearSelection();
             this.Controls.Add(grid);
             LoadRes();
         }
@@ -65,16 +65,17 @@ namespace ObroVel.UserControls
         }
 
         /// <summary>
-        /// The selected row, or -1 when none is selected.
+        /// The row the user last clicked, or -1 when none is chosen.
         /// </summary>
         public int SelectedIndex
         {
-            get { return grid.SelectedRows.Count > 0 ? grid.SelectedRows[0].Index : -1; }
+            get { return selectedIndex < grid.Rows.Count ? selectedIndex : -1; }
         }
 
         public void Bind(DataTable devices)
         {
             grid.DataSource = devices;
+            selectedIndex = -1;
         }
 
         /// <summary>
@@ -96,6 +97,10 @@ namespace ObroVel.UserControls
 
         private void Grid_CellClick(object sender, DataGridViewCellEventArgs e)
         {
+            if (e.RowIndex >= 0)
+            {
+                selectedIndex = e.RowIndex;
+            }
             if (e.ColumnIndex >= 4 && e.ColumnIndex <= 7)
             {
                 OnButtonClick?.Invoke(this, e);

@@ -63,12 +63,13 @@ namespace Obrovel.Tests
         }
 
         /// <summary>Program.Main's steps on a fresh database and data folder; the window is shown.</summary>
-        public static MainForm StartMainForm(bool camera = true)
+        public static MainForm StartMainForm(bool camera = true, Action prepare = null)
         {
             Environment.SetEnvironmentVariable("CAMERA_STANDIN_IMAGES", camera ? CameraDir : null);
             log4net.Config.XmlConfigurator.Configure(new FileInfo(Path.Combine(BinDir, "log4net.xml")));
             LoadLanguages();
             FreshDatabase();
+            prepare?.Invoke();
             // Under the test host, Application.StartupPath is the test host's folder.
             File.Copy(Path.Combine(BinDir, "Obrovel.exe.config"), Path.Combine(Application.StartupPath, "Obrovel.exe.config"), true);
             var data = Path.Combine(Application.StartupPath, "ObrovelData");
