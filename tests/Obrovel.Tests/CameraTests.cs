@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using ObroVel;
 using ObroVel.WinFormCtl;
 using Xunit;
+using static Obrovel.Tests.Fixture;
 
 namespace Obrovel.Tests
 {
@@ -19,20 +20,7 @@ namespace Obrovel.Tests
 
         static void Click(MainForm form, string name) => Fixture.Find<Button>(form, name).PerformClick();
 
-        static Control.ControlCollection Pictures(MainForm form) => Fixture.Find<Sunny.UI.UIFlowLayoutPanel>(form, "uiFlowLayoutPanelPicture").FlowLayoutPanel.Controls;
-
         static Control.ControlCollection Videos(MainForm form) => Fixture.Find<Sunny.UI.UIFlowLayoutPanel>(form, "uiFlowLayoutPanelVideo").FlowLayoutPanel.Controls;
-
-        static long Count(string sql) => Convert.ToInt64(SQLiteHelper.ExecuteScalar(sql));
-
-        /// <summary>Takes a photo and waits until its TreatmentFiles row is written.</summary>
-        static void TakePhoto(MainForm form, Action press = null)
-        {
-            long before = Count("select count(*) from TreatmentFiles where cls=1");
-            Fixture.Pump(120);
-            (press ?? (() => Click(form, "imageButtonTakephoto")))();
-            Assert.True(Fixture.WaitFor(() => Count("select count(*) from TreatmentFiles where cls=1") > before));
-        }
 
         [Fact]
         public void MirrorAndFlipTurnTheLivePictureAndToggleOff()

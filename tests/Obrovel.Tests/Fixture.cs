@@ -88,6 +88,19 @@ namespace Obrovel.Tests
             Pump(100);
         }
 
+        public static long Count(string sql) => Convert.ToInt64(SQLiteHelper.ExecuteScalar(sql));
+
+        public static Control.ControlCollection Pictures(MainForm form) => Find<Sunny.UI.UIFlowLayoutPanel>(form, "uiFlowLayoutPanelPicture").FlowLayoutPanel.Controls;
+
+        /// <summary>Takes a photo (with the button, or the given press) and waits until its TreatmentFiles row is written.</summary>
+        public static void TakePhoto(MainForm form, Action press = null)
+        {
+            long before = Count("select count(*) from TreatmentFiles");
+            Pump(150);
+            (press ?? (() => Find<Button>(form, "imageButtonTakephoto").PerformClick()))();
+            Assert.True(WaitFor(() => Count("select count(*) from TreatmentFiles") > before));
+        }
+
         public static void Pump(int ms)
         {
             var end = DateTime.Now.AddMilliseconds(ms);

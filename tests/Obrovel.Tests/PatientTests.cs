@@ -9,14 +9,13 @@ using ObroVel;
 using ObroVel.AppForm;
 using Sunny.UI;
 using Xunit;
+using static Obrovel.Tests.Fixture;
 
 namespace Obrovel.Tests
 {
     [Collection("app")]
     public class PatientTests
     {
-        static long Count(string sql) => Convert.ToInt64(SQLiteHelper.ExecuteScalar(sql));
-
         static void AddPatient(long id, string name, string mobil, DateTime checkTime) =>
             SQLiteHelper.ExecuteScalar("insert into Patient(Id, Name, Mobil, CheckTime) values(@id, @name, @mobil, @time)", new[] {
                 new SQLiteParameter("@id", id), new SQLiteParameter("@name", name), new SQLiteParameter("@mobil", mobil), new SQLiteParameter("@time", checkTime) });

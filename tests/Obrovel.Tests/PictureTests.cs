@@ -8,24 +8,13 @@ using ObroVel;
 using ObroVel.AppForm;
 using ObroVel.AppForm.UserControls;
 using Xunit;
+using static Obrovel.Tests.Fixture;
 
 namespace Obrovel.Tests
 {
     [Collection("app")]
     public class PictureTests
     {
-        static long Count(string sql) => Convert.ToInt64(SQLiteHelper.ExecuteScalar(sql));
-
-        static Control.ControlCollection Pictures(MainForm form) => Fixture.Find<Sunny.UI.UIFlowLayoutPanel>(form, "uiFlowLayoutPanelPicture").FlowLayoutPanel.Controls;
-
-        static void TakePhoto(MainForm main)
-        {
-            long before = Count("select count(*) from TreatmentFiles");
-            Fixture.Pump(150);
-            Fixture.Find<Button>(main, "imageButtonTakephoto").PerformClick();
-            Assert.True(Fixture.WaitFor(() => Count("select count(*) from TreatmentFiles") == before + 1));
-        }
-
         static void Select(MyPicture picture) => Fixture.Call(picture, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 60, 0));
 
         static void Mouse(Control c, string what, int x, int y) => Fixture.Call(c, "On" + what, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));

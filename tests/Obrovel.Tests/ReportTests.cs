@@ -9,6 +9,7 @@ using ObroVel;
 using ObroVel.AppForm;
 using Sunny.UI;
 using Xunit;
+using static Obrovel.Tests.Fixture;
 
 namespace Obrovel.Tests
 {
@@ -24,21 +25,9 @@ namespace Obrovel.Tests
             Environment.SetEnvironmentVariable("OSS_STANDIN_DIR", Oss);
         }
 
-        static long Count(string sql) => Convert.ToInt64(SQLiteHelper.ExecuteScalar(sql));
-
         static DataRow LatestTreatment() => SQLiteHelper.QueryTable("select * from Treatment where id=" + SQLiteHelper.ExecuteScalar("select max(id) from Treatment"), null, "Treatment").Rows[0];
 
         static string LastPrint() => File.ReadAllText(new DirectoryInfo(Printed).GetFiles().OrderBy(f => f.LastWriteTime).Last().FullName);
-
-        static void TakePhotos(MainForm main, int n)
-        {
-            for (int i = 0; i < n; i++)
-            {
-                Fixture.Pump(150);
-                Fixture.Find<Button>(main, "imageButtonTakephoto").PerformClick();
-                Assert.True(Fixture.WaitFor(() => Count("select count(*) from TreatmentFiles") == i + 1));
-            }
-        }
 
         [Fact]
         public void TheReportIsFilledSavedPrintedAndExported()
@@ -47,7 +36,8 @@ namespace Obrovel.Tests
             if (Directory.Exists(Printed)) Directory.Delete(Printed, true);
             try
             {
-                TakePhotos(main, 2);
+                TakePhoto(main);
+                TakePhoto(main);
                 SQLiteHelper.ExecuteNonQuery("insert into TreatmentTemplate(Id, Name, Knd, Result, Advice) values(1, 'Calc', 2, 'much calculus', 'scale it')");
                 var report = new FormReport(LatestTreatment());
                 report.Show();
@@ -93,7 +83,7 @@ namespace Obrovel.Tests
             var main = Fixture.StartMainForm();
             try
             {
-                TakePhotos(main, 1);
+                TakePhoto(main);
                 using (var answerer = new DialogAnswerer(DialogResult.Yes, d =>
                 {
                     if (d.Text != "Report designer") return;
@@ -188,7 +178,7 @@ namespace Obrovel.Tests
                 Assert.True(Directory.Exists(export), "export");
                 Assert.Equal(export, SQLiteHelper.ExecuteScalar("select ExportImgPath from SysParam"));
 
-                TakePhotos(main, 1);
+                TakePhoto(main);
                 Assert.Single(Directory.GetFiles(Path.Combine(root, "pic", DateTime.Now.ToString("yyyyMMdd"), "demo")));
                 Assert.Single(Directory.GetFiles(export));
             }

@@ -14,14 +14,13 @@ using ObroVel.AppForm;
 using ObroVel.Net;
 using ObroVel.UserControls;
 using Xunit;
+using static Obrovel.Tests.Fixture;
 
 namespace Obrovel.Tests
 {
     [Collection("app")]
     public class WirelessTests
     {
-        static long Count(string sql) => Convert.ToInt64(SQLiteHelper.ExecuteScalar(sql));
-
         /// <summary>One request to the program's picture server on this machine; the answer as text.</summary>
         static string Request(string head, byte[] body = null)
         {
