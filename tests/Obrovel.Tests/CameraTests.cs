@@ -274,6 +274,19 @@ namespace Obrovel.Tests
                 Assert.Equal(Color.Transparent, Fixture.Find<ImageButton>(form, "imageButtonRecordVideo").BackColor);
                 Press(0x1048, 0x02, 1400);
                 Assert.Equal(0xFFFF ^ 0x08, CaptureSDK.ReadDsp(0x1006, 0));
+
+                // While the delete question is open, key 1 answers it (through the keybd_event stand-in).
+                var photo = (MyPicture)Pictures(form)[0];
+                Fixture.Call(photo, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 60, 0));
+                using (new DialogAnswerer(DialogResult.None, d => new System.Threading.Thread(() =>
+                {
+                    CaptureSDK.WriteDsp(0x1048, 0xFFFF & ~0x04, 0);
+                    System.Threading.Thread.Sleep(300);
+                    CaptureSDK.WriteDsp(0x1048, 0xFFFF, 0);
+                }).Start()))
+                    form.MainForm_KeyDown(form, new KeyEventArgs(Keys.F10));
+                Assert.Empty(Pictures(form));
+                Assert.False(File.Exists(photo.FileFullPath));
             }
             finally { Environment.SetEnvironmentVariable("CAPTURE_STANDIN_TYPE", null); Fixture.Stop(form); }
         }
