@@ -92,7 +92,7 @@ namespace ObroVel.AppForm.UserControls
         }
 
         /// <summary>
-        /// Gives each picture an equal share of the width, zoomed to fit it and centred.
+        /// Lays the pictures in a row, each scaled to one height, the row zoomed to fit the area and centred.
         /// </summary>
         private void DrawSideBySide(Graphics g, Rectangle area)
         {
