@@ -11,6 +11,7 @@ namespace ObroVel.AppForm
     public class CaptureForm : Form
     {
         private readonly Bitmap screen;
+        private readonly Font hintFont = new Font("微软雅黑", 12F);
         private Point start;
         private Rectangle area;
         private bool dragging;
@@ -114,7 +115,7 @@ namespace ObroVel.AppForm
                 e.Graphics.DrawImage(screen, area, area, GraphicsUnit.Pixel);
                 e.Graphics.DrawRectangle(Pens.Red, area);
             }
-            TextRenderer.DrawText(e.Graphics, MainForm.LoadResFromKey("CaptureHint"), new Font("微软雅黑", 12F), new Point(20, 20), Color.White);
+            TextRenderer.DrawText(e.Graphics, MainForm.LoadResFromKey("CaptureHint"), hintFont, new Point(20, 20), Color.White);
         }
 
         protected override void Dispose(bool disposing)
@@ -122,6 +123,7 @@ namespace ObroVel.AppForm
             if (disposing)
             {
                 screen.Dispose();
+                hintFont.Dispose();
             }
             base.Dispose(disposing);
         }

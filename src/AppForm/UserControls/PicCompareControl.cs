@@ -19,9 +19,9 @@ namespace ObroVel.AppForm.UserControls
         public PicCompareControl()
         {
             toolBar = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 40, Name = "toolBar", BackColor = Color.FromArgb(19, 89, 185) };
-            buttonSave = ToolButton("buttonSave", (s, e) => { if (pictures.Count > 0) OnSaved?.Invoke(Composite()); });
-            buttonClear = ToolButton("buttonClear", (s, e) => ClearPics());
-            buttonClose = ToolButton("buttonClose", (s, e) => { ClearPics(); Hide(); OnClosed?.Invoke(); });
+            buttonSave = PicEditControl.ToolButton("buttonSave", (s, e) => { if (pictures.Count > 0) OnSaved?.Invoke(Composite()); });
+            buttonClear = PicEditControl.ToolButton("buttonClear", (s, e) => ClearPics());
+            buttonClose = PicEditControl.ToolButton("buttonClose", (s, e) => { ClearPics(); Hide(); OnClosed?.Invoke(); });
             toolBar.Controls.AddRange(new Control[] { buttonSave, buttonClear, buttonClose });
             canvas = new Panel { Dock = DockStyle.Fill, BackColor = Color.Black, Name = "canvas" };
             canvas.Paint += (s, e) => DrawSideBySide(e.Graphics, canvas.ClientRectangle);
@@ -66,13 +66,6 @@ namespace ObroVel.AppForm.UserControls
             buttonSave.Text = MainForm.LoadResFromKey("uiButtonSaveBtn");
             buttonClear.Text = MainForm.LoadResFromKey("ClearPics");
             buttonClose.Text = MainForm.LoadResFromKey("uiButtonClose");
-        }
-
-        private Button ToolButton(string name, EventHandler click)
-        {
-            var button = new Button { Name = name, AutoSize = true, Height = 32, FlatStyle = FlatStyle.Flat, ForeColor = Color.White, Margin = new Padding(3, 4, 3, 3) };
-            button.Click += click;
-            return button;
         }
 
         /// <summary>

@@ -95,7 +95,10 @@ namespace ObroVel.AppForm.UserControls
             buttonSave.Text = MainForm.LoadResFromKey("uiButtonSaveBtn");
         }
 
-        private Button ToolButton(string name, EventHandler click)
+        /// <summary>
+        /// A button of the tool bar along the top of the editing and comparing views.
+        /// </summary>
+        internal static Button ToolButton(string name, EventHandler click)
         {
             var button = new Button { Name = name, AutoSize = true, Height = 32, FlatStyle = FlatStyle.Flat, ForeColor = Color.White, Margin = new Padding(3, 4, 3, 3) };
             button.Click += click;
