@@ -10,8 +10,8 @@ using System.Windows.Forms;
 namespace ObroVel
 {
     /// <summary>
-    /// 检查报告: the report of one Treatment row. Result and advice can be filled from a template of
-    /// the chosen kind, the 32 tooth flags are marked on the adult or child chart, and the photos
+    /// 检查报告: the report of one Treatment row. Result and advice can be filled from a template, the
+    /// 32 tooth flags are marked on the adult or child chart, and the photos
     /// of the examination are chosen for the report; preview, print and export go through
     /// MainForm.PrintOneTreatment.
     /// </summary>
@@ -46,10 +46,10 @@ namespace ObroVel
             comboKnd.Items.AddRange(new object[] {
                 MainForm.LoadResFromKey("gingivitis"), MainForm.LoadResFromKey("decayed tooth"), MainForm.LoadResFromKey("dental calculus"),
                 MainForm.LoadResFromKey("wearing facet"), MainForm.LoadResFromKey("lingual fossa deformity") });
-            comboKnd.SelectedIndexChanged += (s, e) => ListTemplates();
             AddLabel("labelAllTemp", 350, 15);
             comboTemplate = new ComboBox { Name = "comboTemplate", DropDownStyle = ComboBoxStyle.DropDownList, Bounds = new Rectangle(450, 12, 250, 25), DisplayMember = "Name" };
             comboTemplate.SelectedIndexChanged += ComboTemplate_SelectedIndexChanged;
+            ListTemplates();
             AddLabel("HeaderDescription", 20, 50);
             textResult = new TextBox { Name = "textResult", Multiline = true, ScrollBars = ScrollBars.Vertical, Bounds = new Rectangle(120, 47, 820, 70), Text = treatment["Result"].ToString() };
             AddLabel("Addvice", 20, 125);
@@ -109,17 +109,13 @@ namespace ObroVel
         }
 
         /// <summary>
-        /// The templates of the chosen kind.
+        /// Every template, whatever its kind: the template dialog keeps its kind selector hidden.
         /// </summary>
         private void ListTemplates()
         {
-            comboTemplate.Items.Clear();
             foreach (DataRow row in templates.Rows)
             {
-                if (row["Knd"] != DBNull.Value && Convert.ToInt32(row["Knd"]) == comboKnd.SelectedIndex)
-                {
-                    comboTemplate.Items.Add(new TemplateItem(row));
-                }
+                comboTemplate.Items.Add(new TemplateItem(row));
             }
         }
 

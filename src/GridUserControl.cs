@@ -512,8 +512,8 @@ namespace ObroVel
 
                     }
                     var dttb = SQLiteHelper.QueryTable("select * from Treatment where id=" + Convert.ToInt64(treatMaxId), null, "Treatment");
-                    var report = new FormReport(dttb.Rows[0]);
-                    report.ShowDialog();
+                    using (var report = new FormReport(dttb.Rows[0]))
+                        report.ShowDialog();
                 }
                 else if(ctrl.Text == MainForm.LoadResFromKey("StartCheck"))
                 {

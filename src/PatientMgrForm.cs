@@ -126,8 +126,8 @@ namespace ObroVel
             if (maxid == DBNull.Value)
                 maxid = -1;
             var dt =SQLiteHelper.QueryTable("select * from Treatment where id=" + maxid, null, "Treatment");
-            FormReport f = new FormReport(dt.Rows[0]);
-            f.ShowDialog();
+            using (FormReport f = new FormReport(dt.Rows[0]))
+                f.ShowDialog();
         }
 
         private void pictureBoxClose_Click(object sender, EventArgs e)

@@ -181,6 +181,6 @@ namespace Obrovel.Tests
             return string.Join(" | ", texts.Where(t => !string.IsNullOrEmpty(t)));
         }
 
-        public void Dispose() => timer.Dispose();
+        public void Dispose() { timer.Dispose(); keep.Clear(); handled.Clear(); }
     }
 }

@@ -137,14 +137,28 @@ namespace Obrovel.Tests
             try
             {
                 string result = null;
-                using (var answerer = new DialogAnswerer(DialogResult.OK, d => result = d.Controls.Find("textResult", true).FirstOrDefault()?.Text))
+                Form shown = null;
+                using (var answerer = new DialogAnswerer(DialogResult.OK, d =>
+                {
+                    if (!(d is FormReport)) return;
+                    shown = d;
+                    result = d.Controls.Find("textResult", true).Single().Text;
+                    d.BeginInvoke((Action)(() => { Fixture.Find<Button>(d, "buttonSave").PerformClick(); d.Close(); }));
+                }) { Answer = d => d is FormReport ? DialogResult.None : DialogResult.OK })
                 {
                     ClickLink(form, "TreatmentPrinterTittle", "Carl");
-                    Assert.StartsWith("FormReport", answerer.Seen.Single());
+                    Assert.StartsWith("FormReport", answerer.Seen.First());
+                    Assert.Contains(answerer.Seen, s => s.Contains(MainForm.LoadResFromKey("save sucess")));
                     Assert.Equal("latest", result);
                     ClickLink(form, "TreatmentPrinterTittle", "Dora");
                     Assert.Contains("not record found", answerer.Seen.Last());
                 }
+                // A closed dialog that is left to the finalizer can lay itself out after its font is freed, which ends the process.
+                Assert.True(shown.IsDisposed);
+                shown = null;
+                form.Dispose();
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
             }
             finally { form.Dispose(); }
         }

@@ -38,12 +38,13 @@ namespace Obrovel.Tests
             {
                 TakePhoto(main);
                 TakePhoto(main);
-                SQLiteHelper.ExecuteNonQuery("insert into TreatmentTemplate(Id, Name, Knd, Result, Advice) values(1, 'Calc', 2, 'much calculus', 'scale it')");
+                SQLiteHelper.ExecuteNonQuery("insert into TreatmentTemplate(Id, Name, Knd, Result, Advice) values(1, 'Calc', 0, 'much calculus', 'scale it')");
                 var report = new FormReport(LatestTreatment());
                 report.Show();
                 Fixture.Find<ComboBox>(report, "comboKnd").SelectedIndex = 2;
+                // The template dialog stores every template under the first kind; it is offered for any kind.
                 var templates = Fixture.Find<ComboBox>(report, "comboTemplate");
-                Assert.Equal(1, templates.Items.Count);
+                Assert.Single(templates.Items);
                 templates.SelectedIndex = 0;
                 Assert.Equal("much calculus", Fixture.Find<TextBox>(report, "textResult").Text);
                 Fixture.Find<CheckBox>(report, "checkTooth1").Checked = true;
