@@ -2512,7 +2512,7 @@ namespace ObroVel
                 string picFileFullPath = $"{VideoRootPath}\\{picRootPath}\\";
                 if (Directory.Exists(picFileFullPath))
                 {
-                    i.Arguments = "\"" + picFileFullPath + "\"";
+                    i.Arguments = "\"" + picFileFullPath.TrimEnd('\\') + "\"";
                 }
                 else
                 {
@@ -3160,7 +3160,7 @@ namespace ObroVel
             this.uiComboBoxSex.Margin = new System.Windows.Forms.Padding(4, 5, 4, 5);
             this.uiComboBoxSex.MinimumSize = new System.Drawing.Size(63, 0);
             this.uiComboBoxSex.Name = "uiComboBoxSex";
-            this.uiComboBoxSex.Padding = new System.Windows.Forms.Padding(0, 0, 30, 2);
+            this.uiComboBoxSex.Padding = new System.Windows.Forms.Padding(0, 0, 30, 0);
             this.uiComboBoxSex.Size = new System.Drawing.Size(103, 20);
             this.uiComboBoxSex.TabIndex = 19;
             this.uiComboBoxSex.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;

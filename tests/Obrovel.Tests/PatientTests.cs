@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -108,6 +109,7 @@ namespace Obrovel.Tests
             try
             {
                 AddPatient(7, "Carl", "777", DateTime.Now);
+                SQLiteHelper.ExecuteNonQuery("update Patient set Sex='男' where Id=7");
                 using (var answerer = new DialogAnswerer(DialogResult.OK, d => { if (d is PatientMgrForm) ClickLink(d, "StartCheck", "Carl"); }))
                 {
                     Fixture.Find<Button>(main, "roundButtonManager").PerformClick();
@@ -115,6 +117,13 @@ namespace Obrovel.Tests
                 }
                 Assert.Equal("Carl", Fixture.Find<Label>(main, "uiTextBoxName").Text);
                 Assert.Equal("777", Fixture.Find<Label>(main, "uiTextBoxMobil").Text);
+                var sex = Fixture.Find<Label>(main, "uiComboBoxSex");
+                Assert.Equal("男", sex.Text);
+                using (var shot = new Bitmap(sex.Width, sex.Height))
+                {
+                    sex.DrawToBitmap(shot, new Rectangle(Point.Empty, sex.Size));
+                    Assert.Contains(Enumerable.Range(0, shot.Width * shot.Height).Select(i => shot.GetPixel(i % shot.Width, i / shot.Width)), c => c.R > 200 && c.G > 200 && c.B > 200);
+                }
                 Fixture.Find<Button>(main, "imageButtonTakephoto").PerformClick();
                 Assert.True(Fixture.WaitFor(() => Count("select count(*) from TreatmentFiles") == 1));
                 Assert.Equal(7L, SQLiteHelper.ExecuteScalar("select PId from Treatment"));

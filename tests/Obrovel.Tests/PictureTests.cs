@@ -93,10 +93,16 @@ namespace Obrovel.Tests
                 Fixture.Pump(150);
                 Fixture.Find<Button>(compare, "buttonSave").PerformClick();
                 Assert.True(Fixture.WaitFor(() => Count("select count(*) from TreatmentFiles") == 3));
-                var composite = ((MyPicture)Pictures(main)[0]).Image;
-                Assert.Equal(pics[0].Image.Width * 2, composite.Width);
-                Assert.Equal(pics[0].Image.Height, composite.Height);
+                var composite = (MyPicture)Pictures(main)[0];
+                Assert.Equal(pics[0].Image.Width * 2, composite.Image.Width);
+                Assert.Equal(pics[0].Image.Height, composite.Image.Height);
+                // Saving ends the comparison, and the saved picture is the photo shown.
+                Assert.False(compare.Visible);
+                Assert.Equal(composite.FileFullPath, Fixture.Find<PictureBox>(main, "pictureBoxPhoto").Tag);
+                Assert.Equal(3, Pictures(main).Count);
 
+                Fixture.Find<Button>(main, "imageButtonCompare").PerformClick();
+                Select(pics[0]);
                 Fixture.Find<Button>(compare, "buttonClose").PerformClick();
                 Assert.False(compare.Visible);
                 var camera = Fixture.Find<AForge.Controls.VideoSourcePlayer>(main, "videoSourcePlayerCamera");
@@ -164,6 +170,13 @@ namespace Obrovel.Tests
                 Fixture.Call(main, "uiButtonPicPage_MouseDown", null, new MouseEventArgs(MouseButtons.Right, 1, 1, 1, 0));
                 Assert.True(Fixture.WaitFor(() => File.ReadAllLines(log).Length == 2));
                 Assert.EndsWith("/pic/" + DateTime.Now.ToString("yyyyMMdd") + "/demo", File.ReadAllLines(log)[1]);
+                Fixture.Find<Button>(main, "imageButtonRecordVideo").PerformClick();
+                Fixture.Pump(800);
+                Fixture.Find<Button>(main, "imageButtonRecordVideo").PerformClick();
+                Assert.True(Fixture.WaitFor(() => Count("select count(*) from TreatmentFiles where cls=2") == 1));
+                Fixture.Call(main, "uiButtonVideoPage_MouseDown", null, new MouseEventArgs(MouseButtons.Right, 1, 1, 1, 0));
+                Assert.True(Fixture.WaitFor(() => File.ReadAllLines(log).Length == 3));
+                Assert.EndsWith("/video/" + DateTime.Now.ToString("yyyyMMdd"), File.ReadAllLines(log)[2]);
             }
             finally { Environment.SetEnvironmentVariable("PATH", path); Fixture.Stop(main); }
         }

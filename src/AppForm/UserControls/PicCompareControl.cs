@@ -7,7 +7,7 @@ using System.Windows.Forms;
 namespace ObroVel.AppForm.UserControls
 {
     /// <summary>
-    /// 图像对比: pictures added are shown side by side; saving hands on one picture made of them.
+    /// 图像对比: pictures added are shown side by side; saving ends the comparison and hands on one picture made of them.
     /// </summary>
     public class PicCompareControl : UserControl
     {
@@ -19,9 +19,9 @@ namespace ObroVel.AppForm.UserControls
         public PicCompareControl()
         {
             toolBar = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 40, Name = "toolBar", BackColor = Color.FromArgb(19, 89, 185) };
-            buttonSave = PicEditControl.ToolButton("buttonSave", (s, e) => { if (pictures.Count > 0) OnSaved?.Invoke(Composite()); });
+            buttonSave = PicEditControl.ToolButton("buttonSave", ButtonSave_Click);
             buttonClear = PicEditControl.ToolButton("buttonClear", (s, e) => ClearPics());
-            buttonClose = PicEditControl.ToolButton("buttonClose", (s, e) => { ClearPics(); Hide(); OnClosed?.Invoke(); });
+            buttonClose = PicEditControl.ToolButton("buttonClose", (s, e) => EndComparison());
             toolBar.Controls.AddRange(new Control[] { buttonSave, buttonClear, buttonClose });
             canvas = new Panel { Dock = DockStyle.Fill, BackColor = Color.Black, Name = "canvas" };
             canvas.Paint += (s, e) => DrawSideBySide(e.Graphics, canvas.ClientRectangle);
@@ -59,6 +59,27 @@ namespace ObroVel.AppForm.UserControls
             }
             pictures.Clear();
             canvas.Invalidate();
+        }
+
+        /// <summary>
+        /// Saving ends the comparison as 退出 does, then hands on the picture made of the pictures compared.
+        /// </summary>
+        private void ButtonSave_Click(object sender, EventArgs e)
+        {
+            if (pictures.Count == 0)
+            {
+                return;
+            }
+            var composite = Composite();
+            EndComparison();
+            OnSaved?.Invoke(composite);
+        }
+
+        private void EndComparison()
+        {
+            ClearPics();
+            Hide();
+            OnClosed?.Invoke();
         }
 
         public void OnInputLanguageChange(MulLang.Language language)

@@ -203,12 +203,7 @@ namespace ObroVel.AppForm.UserControls
 
         private void TextBoxInput_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyCode == Keys.Enter)
-            {
-                CommitText();
-                e.SuppressKeyPress = true;
-            }
-            else if (e.KeyCode == Keys.Escape)
+            if (e.KeyCode == Keys.Escape)
             {
                 textBoxInput.Visible = false;
             }
