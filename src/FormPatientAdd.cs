@@ -113,7 +113,7 @@ namespace ObroVel
             // must stay in step. The % on both sides matches the name anywhere in the field.
             if (uiTextBoxName.Text.Length > 0)
                 parameterList.Add(new SQLiteParameter { DbType = System.Data.DbType.String, Value = "%" + uiTextBoxName.Text + "%", ParameterName = "@Name" });
-            DataTable dataTable = SQLiteHelper.QueryTable(string.Format("Select * from Patient where CheckTime>=@Start and CheckTime<@end {0} order by id desc", uiTextBoxName.Text.Length == 0 ? "" : "and name like @Name"), parameterList.ToArray(), "Treatment");
+            DataTable dataTable = SQLiteHelper.QueryTable(string.Format("Select * from Treatment where CheckTime>=@Start and CheckTime<@end {0} order by id desc", uiTextBoxName.Text.Length == 0 ? "" : "and name like @Name"), parameterList.ToArray(), "Treatment");
             gridUserControl1.GridBind(dataTable, new string[] { "Id", "姓名", "性别", "年龄", "电话", "检查时间", "地点" },
                 new int[] { 0, 3, 4, 4, 5, 5, 10 }, null);
         }
@@ -389,6 +389,7 @@ namespace ObroVel
             uiButtonCancel.TabIndex = 0;
             uiButtonCancel.Text = "取消";
             uiButtonCancel.TipsFont = new System.Drawing.Font("微软雅黑", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
+            uiButtonCancel.DialogResult = DialogResult.Cancel;
             // 
             // FormPatientAdd
             // 

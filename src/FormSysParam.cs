@@ -160,7 +160,9 @@ namespace ObroVel
             op.Filter = "Picture files(*.png;*.jpg)|*.png;*.jpg";
             if (op.ShowDialog() == DialogResult.OK)
             {
-                this.pictureBox1.Image = Image.FromFile(op.FileName);
+                this.pictureBox1.Image?.Dispose();
+                using (Image picture = Image.FromFile(op.FileName))
+                    this.pictureBox1.Image = new Bitmap(picture);
                 MemoryStream ms = new MemoryStream();
                 pictureBox1.Image.Save(ms, ImageFormat.Jpeg);
                 byte[] arr = new byte[ms.Length];

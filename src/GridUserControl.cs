@@ -300,15 +300,17 @@ namespace ObroVel
             this.transTableLayoutTitle.ColumnStyles.Clear();
             this.bufferedTableLayoutGrid.ColumnStyles.Clear();
 
-            // Handlers are removed before Controls.Clear, which leaves the removed controls
-            // undisposed.
-            foreach (var btn in this.bufferedTableLayoutGrid.Controls)
+            // Handlers are removed before Controls.Clear; the row labels and links (those with a
+            // row tag) and the title labels are disposed, the edit controls are kept.
+            foreach (var btn in this.bufferedTableLayoutGrid.Controls.Cast<Control>().ToList())
             {
                 ((Control)btn).Click -= this.CellClick;
                 ((Control)btn).Click-= this.Grid_LinkBtn_Click;
+                if (btn.Tag != null) btn.Dispose();
             }
             this.bufferedTableLayoutGrid.Controls.Clear();
             this.bufferedTableLayoutGrid.RowStyles.Clear();
+            this.transTableLayoutTitle.Controls.Cast<Control>().ToList().ForEach(lbl => lbl.Dispose());
             this.transTableLayoutTitle.Controls.Clear();
             this.bufferedTableLayoutGrid.ColumnCount = titles.Length;
             // Shares are fractions of the total width: widths {0, 2, 1, 1} give 0, 0.5, 0.25 and
@@ -551,6 +553,7 @@ namespace ObroVel
             Pen p = new Pen(Color.DarkGray);
             p.Width = 1f;
             e.Graphics.DrawLine(p, e.CellBounds.X, e.CellBounds.Y, e.CellBounds.Right, e.CellBounds.Top);
+            p.Dispose();
             // A separator line is drawn along the top of each cell, and the selected row is
             // shaded; with AllowAdd, row 0 is the edit row and is never shaded.
             if (e.Row == SelRowIndex)

@@ -37,7 +37,7 @@ namespace ObroVel
                 {
                     break;
                 }
-                count += ns.Read(readbuffer, count, 1);
+                count += ReadSome(ns, readbuffer, count, 1);
             }
 
             string msg = System.Text.Encoding.Default.GetString(readbuffer, 0, count);
@@ -60,7 +60,7 @@ namespace ObroVel
                 {
                     break;
                 }
-                count += ns.Read(readbuffer, count, 1);
+                count += ReadSome(ns, readbuffer, count, 1);
             }
 
             string header = System.Text.Encoding.Default.GetString(readbuffer, 0, count);
@@ -193,11 +193,12 @@ namespace ObroVel
 
             #region 保存到时间戳命名的jpg
             var dt = DateTime.Now;
-            var strfilename = dt.ToString("yyyyMMddHHmmss") + ".jpg";
-            var deviceId = url.Split(new char[] { '/' })[1];
+            var strfilename = dt.ToString("yyyyMMddHHmmssfff") + ".jpg";
+            // A path ("/ID/x.jpg") or an absolute URL ("http://host/ID/x.jpg") names the device first.
+            var deviceId = new Uri(new Uri("http://localhost"), url).AbsolutePath.Split(new char[] { '/' })[1];
             var fullname = Application.StartupPath + "/" + deviceId + "/" + strfilename;
             EnsureUnderStartupPath(fullname);
-            var outPath = new FileStream(fullname, FileMode.Create, FileAccess.Write);
+            using var outPath = new FileStream(fullname, FileMode.Create, FileAccess.Write);
             #endregion
 
             int thisBlockContentLength;
@@ -212,17 +213,22 @@ namespace ObroVel
                     {
                         break;
                     }
-                    count += ns.Read(readbuffer, count, 1);
+                    count += ReadSome(ns, readbuffer, count, 1);
                 }
 
                 thisBlockContentLength = int.Parse(System.Text.Encoding.Default.GetString(readbuffer).Replace
                     ("\r", "").Replace("\n", ""), System.Globalization.NumberStyles.AllowHexSpecifier);
+                // The zero-length chunk ends the body, whatever the size of the chunks before it.
+                if (thisBlockContentLength == 0)
+                {
+                    break;
+                }
 
                 byte[] content = new byte[thisBlockContentLength];
                 count = 0;
                 while (count < thisBlockContentLength)
                 {
-                    count += ns.Read(content, count, content.Length - count);
+                    count += ReadSome(ns, content, count, content.Length - count);
                 }
 
                 outPath.Write(content, 0, content.Length);
@@ -230,19 +236,32 @@ namespace ObroVel
                 count = 0;
                 while (count < 2)
                 {
-                    count += ns.Read(readbuffer, count, 2 - count);
+                    count += ReadSome(ns, readbuffer, count, 2 - count);
                 }
-            } while (thisBlockContentLength >= 16372);
+            } while (true);
 
+            // The blank line after the zero-length chunk's line.
             count = 0;
-            while (count < 5)
+            while (count < 2)
             {
-                count += ns.Read(readbuffer, count, 5 - count);
+                count += ReadSome(ns, readbuffer, count, 2 - count);
             }
 
             outPath.Close();
 
             OnDeviceReceivedJpg?.Invoke(deviceId, fullname);
+        }
+        /// <summary>
+        /// NetworkStream.Read that throws where the client has closed the connection and Read gives 0.
+        /// </summary>
+        private static int ReadSome(NetworkStream ns, byte[] buffer, int offset, int size)
+        {
+            int read = ns.Read(buffer, offset, size);
+            if (read == 0)
+            {
+                throw new EndOfStreamException();
+            }
+            return read;
         }
         private static string EnsureUnderStartupPath(string path)
         {
@@ -382,6 +401,7 @@ namespace ObroVel
                     }
                     finally
                     {
+                        customerSocket.Close();
                         processor.OnGetFile -= Processor_OnGetFile;
                         processor.OnDeviceReceivedJpg -= Processor_OnDeviceReceivedJpg;
                     }

@@ -27,12 +27,12 @@ namespace ObroVel
         protected override void OnTextChanged(EventArgs e)
         {
             base.OnTextChanged(e);
-            // Only the width follows the text: measured width plus one text height for the image
-            // slot, e.g. text 80x17 gives width 97.
+            // Only the width follows the text: measured width plus the image slot that OnPaint
+            // draws, one text height plus 10, e.g. text 80x17 gives width 107.
             if (AutoSize)
             {
                 var Size = TextRenderer.MeasureText(Text, Font);
-                Size.Width += Size.Height;
+                Size.Width += Size.Height + 10;
                 Width = Size.Width;
             }
         }
@@ -46,12 +46,13 @@ namespace ObroVel
             // The image square's side is the text height plus 10, centred vertically, e.g. 17 high
             // text gives a 27x27 square.
             Rectangle ImageRect = new Rectangle(0, (Height - TextSize.Height) / 2, TextSize.Height, TextSize.Height);
-            Rectangle TextRect = new Rectangle(ImageRect.Width, 0, Width - (Image != null ? ImageRect.Width : 0), Height);
+            Rectangle TextRect = new Rectangle(Image != null ? ImageRect.Width : 0, 0, Width - (Image != null ? ImageRect.Width : 0), Height);
             using (SolidBrush drawBrush = new SolidBrush(ForeColor))
             {
              
                 Brush bkbrush = new SolidBrush(BackColor);
                 e.Graphics.FillRectangle(bkbrush, ClientRectangle);
+                bkbrush.Dispose();
                 StringFormat drawFormat = new StringFormat();
                 drawFormat.LineAlignment = StringAlignment.Center;
                 if (Image != null)
@@ -60,6 +61,7 @@ namespace ObroVel
                 }
 
                 e.Graphics.DrawString(Text, Font, drawBrush, TextRect, drawFormat);
+                drawFormat.Dispose();
             }
         }
     }

@@ -104,7 +104,7 @@ namespace ObroVel
 
         /// <summary>
         /// user32's keybd_event; where user32 is missing (Mono), a stand-in presses Enter (13) or
-        /// Esc (27) in the open dialog.
+        /// Esc (27) in the open dialog, and lets a key-up (flag 2) pass.
         /// </summary>
         public static void keybd_event(byte bVk, byte bScan, int dwFlags, int dwExtraInfo)
         {
@@ -114,7 +114,7 @@ namespace ObroVel
             }
             catch (Exception e) when (e is DllNotFoundException || e is EntryPointNotFoundException)
             {
-                var dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                var dialog = (dwFlags & 2) == 0 ? Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal) : null;
                 dialog?.BeginInvoke((Action)(() => dialog.DialogResult = bVk == 13 ? DialogResult.OK : DialogResult.Cancel));
             }
         }
@@ -192,6 +192,9 @@ namespace ObroVel
             [DllImport("user32.dll")]
             public static extern IntPtr GetDesktopWindow();
 
+            [DllImport("user32.dll")]
+            public static extern int ReleaseDC(IntPtr hWnd, IntPtr hDC);
+
             [DllImport("gdi32.dll")]
             public static extern bool BitBlt(IntPtr hdcDest, int nXDest, int nYDest,
                 int nWidth, int nHeight, IntPtr hdcSrc,
@@ -205,7 +208,9 @@ namespace ObroVel
                 IntPtr hdcScreen = g.GetHdc();
                 IntPtr hdcWindow = GetDC(GetDesktopWindow());
                 BitBlt(hdcScreen, 0, 0, rect.Width, rect.Height, hdcWindow, 0, 0, 0x00CC0020);
-                g.ReleaseHdc(hdcWindow);
+                g.ReleaseHdc(hdcScreen);
+                ReleaseDC(GetDesktopWindow(), hdcWindow);
+                g.Dispose();
                 return bmp;
             }
             public static Image GetScreenImg()
@@ -217,6 +222,7 @@ namespace ObroVel
                     Rectangle rect = Screen.PrimaryScreen.Bounds;
                     g.DrawImage(image, new RectangleF(0, 0, bmp.Width, bmp.Height), new RectangleF(0, 0, rect.Width, rect.Height), GraphicsUnit.Pixel);
                 }
+                image.Dispose();
                 return bmp;
             }
         }
@@ -1242,11 +1248,13 @@ namespace ObroVel
                 if (button == ButtonCommandType.Key1_Click)
                 {
                     keybd_event(13, 0, 0, 0);
+                    keybd_event(13, 0, 2, 0);
                     UserModel = MainUserModel.Photo;
                 }
                 else
                 {
                     keybd_event(27, 0, 0, 0);
+                    keybd_event(27, 0, 2, 0);
                     UserModel = MainUserModel.Photo;
                     return;
                 }
@@ -1363,12 +1371,12 @@ namespace ObroVel
         }
         private void UiFlowLayoutPanelPicture_ControlRemoved(object sender, ControlEventArgs e)
         {
-            m_pictures.Add(e.Control as MyPicture);
+            m_pictures.Remove(e.Control as MyPicture);
         }
 
         private void UiFlowLayoutPanelPicture_ControlAdded(object sender, ControlEventArgs e)
         {
-            m_pictures.Remove(e.Control as MyPicture);
+            m_pictures.Add(e.Control as MyPicture);
         }
 
         private void MainForm_Shown(object sender, EventArgs e)
@@ -1581,6 +1589,7 @@ namespace ObroVel
                 //4
                 g.DrawImage(Grid4Bitmaps[3], new Rectangle(widthMiddle, heightMiddle, widthMiddle, heightMiddle));
             }
+            g.Dispose();
             return preBmp;
 
         }
@@ -1631,7 +1640,8 @@ namespace ObroVel
                 {
                     this.IsCatch4Grid = true;
                     this.OrgVideoBitmap = null;
-                    while (this.OrgVideoBitmap == null)
+                    // Stops waiting when the camera stops delivering, e.g. when it is unplugged.
+                    while (this.OrgVideoBitmap == null && this.videoSourcePlayerCamera.IsRunning)
                     {
                         Thread.Sleep(50);
                         Application.DoEvents();
@@ -2034,9 +2044,9 @@ namespace ObroVel
                 fileSize = (int)fs.Length;
                 byte[] buffer = new byte[fileSize];
                 fs.Read(buffer, 0, fileSize);
-                Image imgPhoto = Image.FromStream(new MemoryStream(buffer));
                 fs.Close();
-                return new Bitmap(imgPhoto);
+                using (Image imgPhoto = Image.FromStream(new MemoryStream(buffer)))
+                    return new Bitmap(imgPhoto);
             }
             catch (Exception exp)
             {
@@ -2417,7 +2427,11 @@ namespace ObroVel
         private void PicCompareControl1_OnSaved(Bitmap img)
         {
             var box = AddMypicture(img, this.uiTextBoxName.Text);
-            PictureBox_OnSelected(box, new EventArgs());
+            // No box while a four-grid photo still waits for its other parts.
+            if (box != null)
+            {
+                PictureBox_OnSelected(box, new EventArgs());
+            }
         }
 
         private void PicCompareControl1_OnClosed()
@@ -2433,7 +2447,11 @@ namespace ObroVel
         private void EditPic_OnSaved(Bitmap img)
         {
             var box = AddMypicture(img, this.uiTextBoxName.Text);
-            PictureBox_OnSelected(box, new EventArgs());
+            // No box while a four-grid photo still waits for its other parts.
+            if (box != null)
+            {
+                PictureBox_OnSelected(box, new EventArgs());
+            }
         }
 
         private void imageButtonEditPic_Click(object sender, EventArgs e)
@@ -2925,6 +2943,8 @@ namespace ObroVel
                     var img=    Image.FromFile(openFileDialog.FileName);
                     Bitmap bitmap = AppConfig.PushType == 0 ? new Bitmap(img, 1536, 864) : new Bitmap(img, 1280, 1024);
                     bitmap.Save(Application.StartupPath + "\\" + devid + "\\temp\\" + filename, ImageFormat.Jpeg);
+                    img.Dispose();
+                    bitmap.Dispose();
                     string FName = "Temp/" + filename;
                     var itemFName = devid + "/" + FName;
                     WaitPushFiles.Add("/" + itemFName);

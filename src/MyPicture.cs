@@ -173,6 +173,8 @@ namespace ObroVel
             // 80 and is 23 tall.
             Rectangle textrect = new Rectangle(0, Height * 4 / 5, Width, Height / 5 + 3);
             e.Graphics.DrawString(Id, Font, brush, textrect, format);
+            brush.Dispose();
+            format.Dispose();
 
             if (mouseIn || IsSelected)
             {
@@ -190,6 +192,7 @@ namespace ObroVel
                 rect.Inflate(-2, -2);
                 Pen pen = new Pen(Color.Yellow, 2);
                 e.Graphics.DrawRectangle(pen, rect);
+                pen.Dispose();
             }
         }
     }

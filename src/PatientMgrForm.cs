@@ -126,6 +126,11 @@ namespace ObroVel
             if (maxid == DBNull.Value)
                 maxid = -1;
             var dt =SQLiteHelper.QueryTable("select * from Treatment where id=" + maxid, null, "Treatment");
+            if (dt.Rows.Count == 0)
+            {
+                MessageBox.Show("not record found！");
+                return;
+            }
             using (FormReport f = new FormReport(dt.Rows[0]))
                 f.ShowDialog();
         }

@@ -37,7 +37,7 @@ namespace ObroVel
                 {
                     // Slashes are turned into backslashes so the path compares in the same form as
                     // a Windows module file name.
-                    if (Assembly.GetExecutingAssembly().Location.Replace("/", "\\") == current.MainModule.FileName)
+                    if (Assembly.GetExecutingAssembly().Location.Replace("/", "\\") == Process.MainModule.FileName)
                         return Process;
                 }
             }

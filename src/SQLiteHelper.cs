@@ -301,7 +301,7 @@ namespace ObroVel
                 CreForDic.AppendLine("CREATE TABLE MainDeviceHistory(");
                 CreForDic.AppendLine("[Id] INTEGER PRIMARY  KEY AUTOINCREMENT ,");
                 CreForDic.AppendLine("[Host] VARCHAR(150) NULL,");
-                CreForDic.AppendLine("[ServerName] string,");
+                CreForDic.AppendLine("[ServerName] text,");
                 CreForDic.AppendLine("[Area] INT  NULL,");
                 CreForDic.AppendLine("[AreaNum] INT  NULL,");
                 CreForDic.AppendLine("[Timestamp]  DateTime  NULL,");
@@ -443,7 +443,7 @@ namespace ObroVel
                     {
                         if (i > 0)
                         {
-                            CreForDic.Append(",");
+                            CreForDic.Append("],[");
                         }
                         CreForDic.Append(SourceDatable.PrimaryKey[i].ColumnName);
                     }

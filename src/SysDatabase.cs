@@ -65,7 +65,7 @@ namespace ObroVel
             {
                 // LT1 marks the whole set of 32 tooth flags, so they are added together; a
                 // database where only some were added would fail on a duplicate column here.
-                if (!SQLiteHelper.ExistField("Treatment", "LT1"))
+                if (SQLiteHelper.ExistsTable("Treatment") && !SQLiteHelper.ExistField("Treatment", "LT1"))
                 {
 
                     var sb = new System.Text.StringBuilder();
@@ -98,7 +98,7 @@ namespace ObroVel
                     SQLiteHelper.ExecuteNonQuery(sb.ToString());
                 }
 
-                if (!SQLiteHelper.ExistField("Treatment", "Knd"))
+                if (SQLiteHelper.ExistsTable("Treatment") && !SQLiteHelper.ExistField("Treatment", "Knd"))
                 {
                     // Both columns come from one Knd check, so they must be added together.
                     SQLiteHelper.ExecuteNonQuery(@"  ALTER table Treatment add Knd Integer;
@@ -124,7 +124,7 @@ namespace ObroVel
 
                 }
 
-                if (!SQLiteHelper.ExistField("Device", "IsDefaultDevice"))
+                if (SQLiteHelper.ExistsTable("Device") && !SQLiteHelper.ExistField("Device", "IsDefaultDevice"))
                 {
                     SQLiteHelper.ExecuteNonQuery(@"  ALTER table Device add IsDefaultDevice BOOLEAN;");
 
@@ -145,8 +145,8 @@ namespace ObroVel
                 }
 
 
-                // Missing tables are created after the column checks; ExistField gives false for a
-                // missing table, which leads to ALTER on a table that is not there.
+                // Missing tables are created after the column checks, with every column, so the
+                // column checks skip a table that is not there yet.
                 if (!SQLiteHelper.ExistsTable("Patient"))
                 {
                     CreatePatient();

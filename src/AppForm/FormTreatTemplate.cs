@@ -118,11 +118,16 @@ namespace ObroVel.AppForm
                     tempTable.Rows.Add(row);
                 }
                 SQLiteHelper.SaveOneDataTable(tempTable);
-                if (isNew)
+                // The list entry is added, or renamed, only after the database save returned
+                // without throwing; a template whose first save failed is added on the next.
+                var index = this.uiComboBoxAllTemp.Items.Cast<MyKV<long, string>>().ToList().FindIndex(kv => kv.Key == TempId);
+                if (index < 0)
                 {
-                    // Only new templates are added to the list, and only after the database save
-                    // returned without throwing.
                     this.uiComboBoxAllTemp.Items.Add(new MyKV<long, string>(Convert.ToInt64(row["Id"]), row["Name"].ToString()));
+                }
+                else
+                {
+                    this.uiComboBoxAllTemp.Items[index] = new MyKV<long, string>(Convert.ToInt64(row["Id"]), row["Name"].ToString());
                 }
                 MessageBox.Show(MainForm.LoadResFromKey("save sucess"));
             }

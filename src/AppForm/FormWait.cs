@@ -19,6 +19,8 @@ namespace ObroVel.AppForm
             var t = new System.Windows.Forms.Timer(){Interval=500};
             t.Tick += Timer_Tick;
             t.Enabled = true;
+            // The timer ends with the form, so it no longer moves a closed form's picture.
+            FormClosed += (s, e) => t.Dispose();
         }
 
         private bool flag = true;
@@ -65,7 +67,6 @@ namespace ObroVel.AppForm
             // pictureBox1
             // 
             this.pictureBox1.BackColor = System.Drawing.Color.Transparent;
-            this.pictureBox1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.pictureBox1.Image = global::ObroVel.Properties.Resources.Wait2;
             this.pictureBox1.Location = new System.Drawing.Point(0, 0);
             this.pictureBox1.Margin = new System.Windows.Forms.Padding(0);

@@ -61,9 +61,9 @@ namespace ObroVel.Net
                         // Receive throws on a 1500 ms timeout, and the catch moves on to the next
                         // round. If nothing answers, one address takes about 10 × 1.5 s = 15 s.
                         udpc.Client.ReceiveTimeout = 1500;
-                        udpc.Send(sendBuff, sendBuff.Length, ipEndPoint);
                         try
                         {
+                            udpc.Send(sendBuff, sendBuff.Length, ipEndPoint);
                             byte[] recBuff = udpc.Receive(ref iPEndPoint1);
                             var hex = BitConverter.ToString(recBuff);
                             // The ID is the 12 bytes from offset 8 in the ANSI code page. A
@@ -84,16 +84,20 @@ namespace ObroVel.Net
                                 Directory.CreateDirectory(deviceDir);
                             }
                             Device device = new Device { DeviceId = deviceID, EndPoint = iPEndPoint1 };
-                            DeviceMapList.TryAdd(deviceID, device);
-                            // Raised on a worker thread, so UI handlers must marshal to the form's
-                            // thread.
-                            OnDeviceFound?.Invoke(device);
-                            // Subscribed after OnDeviceFound. A Connect made synchronously inside
-                            // that handler would raise its connected event before the manager is
-                            // listening.
+                            // A device that answers again, in a later round or on another
+                            // address, is reported once.
+                            if (!DeviceMapList.TryAdd(deviceID, device))
+                            {
+                                continue;
+                            }
+                            // Subscribed before OnDeviceFound, so a Connect made inside that
+                            // handler raises its events to the manager's listeners too.
                             device.OnDeviceConnected += D_OnDeviceConnected;
                             device.OnDeviceDisconnected += D_OnDeviceDisconnected;
                             device.OnConnecFailed += D_OnConnecFailed;
+                            // Raised on a worker thread, so UI handlers must marshal to the form's
+                            // thread.
+                            OnDeviceFound?.Invoke(device);
                         }
                         catch (Exception ex)
                         {
@@ -241,11 +245,14 @@ namespace ObroVel.Net
                 {
                     return;
                 }
+                byte[] recBuff = new byte[8];
 
                 try
                 {
                     IsConnectting = true;
                     m_tcpClient = new TcpClient();
+                    // A device that stops answering fails the handshake, or a keep-alive, after 5 s.
+                    m_tcpClient.Client.ReceiveTimeout = 5000;
                     m_tcpClient.Connect(EndPoint.Address, 6666);
                     byte[] handshake = new byte[16] { 0, 0, 170, 187, 0, 0, 1, 16, 0, 0, 0, 80, 98, 172, 182, 250 };
                     var ticks = GetTicks();
@@ -257,10 +264,16 @@ namespace ObroVel.Net
                     handshake[14] = bytes[1];
                     handshake[15] = bytes[0];
                     m_tcpClient.Client.Send(handshake);
+                    // The device's answer to the handshake; a closed connection gives none.
+                    if (m_tcpClient.Client.Receive(recBuff) == 0)
+                    {
+                        throw new SocketException((int)SocketError.ConnectionReset);
+                    }
                 }
                 catch (Exception ex)
                 {
                     Program.Loger.Error(ex);
+                    m_tcpClient.Close();
                     // A failed attempt is reported and not retried here.
                     OnConnecFailed?.Invoke(this, ex.Message);
                     return;
@@ -277,8 +290,6 @@ namespace ObroVel.Net
                 // raised on the caller's thread.
                 IsConnected = true;
 
-                byte[] recBuff = new byte[8];
-                m_tcpClient.Client.Receive(recBuff);
                 var hex = BitConverter.ToString(recBuff);
                 Program.Loger.Info(hex);
                 byte[] keepAlive = new byte[8] { 0, 0, 170, 187, 0, 0, 1, 18 };
@@ -323,7 +334,15 @@ namespace ObroVel.Net
                             break;
                         }
                     }
-                    m_tcpClient.Client.Shutdown(SocketShutdown.Both);
+                    try
+                    {
+                        m_tcpClient.Client.Shutdown(SocketShutdown.Both);
+                    }
+                    catch (SocketException ex)
+                    {
+                        // The peer has reset the connection already; the socket is closed below.
+                        Program.Loger.Error(ex);
+                    }
                     m_tcpClient.Close();
                     // Reconnects only after an error and only when AutoConn is set. If that
                     // attempt fails, it reports OnConnecFailed and stops.

@@ -226,11 +226,8 @@ namespace ObroVel.OSS
         {
             try
             {
-                ObjectMetadata meta = new ObjectMetadata();
-                meta.AddHeader("mk1", "mv1");
-                meta.AddHeader("mk2", "mv2");
-                // The target object gets this metadata instead of the source object's.
-                var req = new CopyObjectRequest(sourceBucket, sourceObject, targetBucket, targetObject) { NewObjectMetadata = meta };
+                // No new metadata is given, so the target keeps the source object's.
+                var req = new CopyObjectRequest(sourceBucket, sourceObject, targetBucket, targetObject);
                 var result = ossClient.CopyObject(req);
             }
             catch (Exception ex)
@@ -257,8 +254,8 @@ namespace ObroVel.OSS
             };
             var uri = ossClient.GeneratePresignedUri(generatePresignedUriRequest);
             // [0] is the cdn prefix plus the object path with no query string; [1] is the full
-            // signed URL used for uploading.
-            var accessURL = AliyunOss.cdn + uri.AbsolutePath;
+            // signed URL used for uploading. The cdn prefix ends in a slash, the path starts with one.
+            var accessURL = AliyunOss.cdn.TrimEnd('/') + uri.AbsolutePath;
             var uploadURL = uri.AbsoluteUri;
             return new string[] { accessURL, uploadURL };
         }
@@ -291,9 +288,8 @@ namespace ObroVel.OSS
                 ContentType = "image/*",
             };
             var uri = ossClient.GeneratePresignedUri(generatePresignedUriRequest);
-            // Only the path is returned, so the signature in the query string is not part of the
-            // result.
-            return uri.AbsolutePath;
+            // The whole signed URL, with the signature in its query string.
+            return uri.AbsoluteUri;
         }
     }
 }

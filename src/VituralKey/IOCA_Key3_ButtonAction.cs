@@ -240,10 +240,10 @@ namespace ObroVel.VituralKey
                 //执行按键判定事件
                 if (buttonCommandType != ButtonCommandType.None)
                 {
-                    // Called every pass while a command is pending. Click branches in
-                    // ButtonCommandDo leave the command set, so the next pass calls it again and
-                    // the 500 ms gap check decides.
+                    // Each command is handed on once, then cleared, so a later pass does not
+                    // hand it on again or move the 500 ms gap window.
                     ButtonCommandDo(mainWindow);
+                    buttonCommandType = ButtonCommandType.None;
                 }
 
                 // Fixes the sample rate at about 10 Hz. Presses shorter than about 100 ms can be
@@ -257,6 +257,7 @@ namespace ObroVel.VituralKey
         {
             TimeSpan nowTimeSpan = new TimeSpan(DateTime.Now.Ticks);
             TimeSpan ticks = nowTimeSpan.Subtract(LastBtnClickTimeSpan);
+            ButtonCommandType command = buttonCommandType;
             // Updated before the check, so repeated calls keep pushing the window forward. For
             // example, a dispatch at 0 ms, a call at 400 ms (rejected), then a call at 800 ms is
             // measured from 400 ms, giving 400 ms, and is also rejected.
@@ -273,11 +274,11 @@ namespace ObroVel.VituralKey
             //key0 click
             if (buttonCommandType == ButtonCommandType.Key0_Click)
             {
-                // The lambda reads the static buttonCommandType when it runs on the UI thread, not
-                // when it is posted. It sees whatever value the polling thread has stored by then.
+                // The lambda hands on the command as it was when it was posted, whatever the
+                // polling thread has stored since.
                 mainWindow.BeginInvoke(new Action(() =>
                 {
-                    mainWindow.DoButtonEvent(buttonCommandType);
+                    mainWindow.DoButtonEvent(command);
                 }));
                 return;
             }
@@ -287,7 +288,7 @@ namespace ObroVel.VituralKey
             {
                 mainWindow.BeginInvoke(new Action(() =>
                 {
-                    mainWindow.DoButtonEvent(buttonCommandType);
+                    mainWindow.DoButtonEvent(command);
                 }));
                 return;
             }
@@ -297,7 +298,7 @@ namespace ObroVel.VituralKey
             {
                 mainWindow.BeginInvoke(new Action(() =>
                 {
-                    mainWindow.DoButtonEvent(buttonCommandType);
+                    mainWindow.DoButtonEvent(command);
                 }));
                 return;
             }
@@ -307,7 +308,7 @@ namespace ObroVel.VituralKey
             {
                 mainWindow.BeginInvoke(new Action(() =>
                 {
-                    mainWindow.DoButtonEvent(buttonCommandType);
+                    mainWindow.DoButtonEvent(command);
                 }));
                 return;
             }
@@ -317,7 +318,7 @@ namespace ObroVel.VituralKey
             {
                 mainWindow.BeginInvoke(new Action(() =>
                 {
-                    mainWindow.DoButtonEvent(buttonCommandType);
+                    mainWindow.DoButtonEvent(command);
                 }));
                 return;
             }
@@ -336,7 +337,7 @@ namespace ObroVel.VituralKey
                 IsDoAction = false;
                 mainWindow.BeginInvoke(new Action(() =>
                 {
-                    mainWindow.DoButtonEvent(buttonCommandType);
+                    mainWindow.DoButtonEvent(command);
                 }));
                 return;
             }

@@ -318,9 +318,10 @@ namespace ObroVel.VituralKey
                 //执行按键判定事件
                 if (buttonCommandType != ButtonCommandType.None)
                 {
-                    // Runs on every pass while a command is pending. Click branches leave the
-                    // command set, so the 500 ms check governs repeats.
+                    // Each command is handed on once, then cleared, so a later pass does not
+                    // hand it on again or move the 500 ms window.
                     ButtonCommandDo(mainWindow);
+                    buttonCommandType = ButtonCommandType.None;
                 }
 
                 // Sampling period of about 100 ms. Shorter presses may be missed.
@@ -333,6 +334,7 @@ namespace ObroVel.VituralKey
         {
             TimeSpan nowTimeSpan = new TimeSpan(DateTime.Now.Ticks);
             TimeSpan ticks = nowTimeSpan.Subtract(LastBtnClickTimeSpan);
+            ButtonCommandType command = buttonCommandType;
             // Stored before the comparison, so a rejected call also moves the window. Calls at 0,
             // 400 and 800 ms dispatch only the first one.
             LastBtnClickTimeSpan = nowTimeSpan;
@@ -348,11 +350,11 @@ namespace ObroVel.VituralKey
             //key0 click
             if (buttonCommandType == ButtonCommandType.Key0_Click)
             {
-                // BeginInvoke returns at once. The lambda reads the static buttonCommandType when
-                // it runs, so it gets the value current at that moment.
+                // BeginInvoke returns at once. The lambda hands on the command as it was when it
+                // was posted.
                 mainWindow.BeginInvoke(new Action(() =>
                 {
-                    mainWindow.DoButtonEvent(buttonCommandType);
+                    mainWindow.DoButtonEvent(command);
                 }));
                 return;
             }
@@ -362,7 +364,7 @@ namespace ObroVel.VituralKey
             {
                 mainWindow.BeginInvoke(new Action(() =>
                 {
-                    mainWindow.DoButtonEvent(buttonCommandType);
+                    mainWindow.DoButtonEvent(command);
                 }));
                 return;
             }
@@ -372,7 +374,7 @@ namespace ObroVel.VituralKey
             {
                 mainWindow.BeginInvoke(new Action(() =>
                 {
-                    mainWindow.DoButtonEvent(buttonCommandType);
+                    mainWindow.DoButtonEvent(command);
                 }));
                 return;
             }
@@ -382,7 +384,7 @@ namespace ObroVel.VituralKey
             {
                 mainWindow.BeginInvoke(new Action(() =>
                 {
-                    mainWindow.DoButtonEvent(buttonCommandType);
+                    mainWindow.DoButtonEvent(command);
                 }));
                 return;
             }
@@ -392,7 +394,7 @@ namespace ObroVel.VituralKey
             {
                 mainWindow.BeginInvoke(new Action(() =>
                 {
-                    mainWindow.DoButtonEvent(buttonCommandType);
+                    mainWindow.DoButtonEvent(command);
                 }));
                 return;
             }
@@ -410,7 +412,7 @@ namespace ObroVel.VituralKey
                 IsDoAction = false;
                 mainWindow.BeginInvoke(new Action(() =>
                 {
-                    mainWindow.DoButtonEvent(buttonCommandType);
+                    mainWindow.DoButtonEvent(command);
                 }));
                 return;
             }

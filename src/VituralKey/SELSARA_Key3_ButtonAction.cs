@@ -163,7 +163,9 @@ namespace ObroVel.VituralKey
                 }
                 if (buttonCommandType != ButtonCommandType.None)
                 {
+                    // Handed on once, then cleared, so a later pass does not move the 500 ms window.
                     ButtonCommandDo(mainWindow);
+                    buttonCommandType = ButtonCommandType.None;
                 }
                 Thread.Sleep(100);
             }
@@ -176,6 +178,8 @@ namespace ObroVel.VituralKey
         {
             TimeSpan nowTimeSpan = new TimeSpan(DateTime.Now.Ticks);
             TimeSpan subTimeSpan = nowTimeSpan.Subtract(LastBtnClickTimeSpan);
+            // The posted actions hand on the command as it is now, not as the next pass leaves it.
+            ButtonCommandType command = buttonCommandType;
             // Updated even when the command is ignored, so each rejected call restarts the window.
             // Calls at 0, 300 and 600 ms dispatch only the first.
             LastBtnClickTimeSpan = nowTimeSpan;
@@ -190,35 +194,35 @@ namespace ObroVel.VituralKey
             {
                 mainWindow.BeginInvoke(new Action(() =>
                 {
-                    mainWindow.DoButtonEvent(buttonCommandType);
+                    mainWindow.DoButtonEvent(command);
                 }));
             }
             else if (buttonCommandType == ButtonCommandType.Key1_Click)
             {
                 mainWindow.BeginInvoke(new Action(() =>
                 {
-                    mainWindow.DoButtonEvent(buttonCommandType);
+                    mainWindow.DoButtonEvent(command);
                 }));
             }
             else if (buttonCommandType == ButtonCommandType.Key2_Click)
             {
                 mainWindow.BeginInvoke(new Action(() =>
                 {
-                    mainWindow.DoButtonEvent(buttonCommandType);
+                    mainWindow.DoButtonEvent(command);
                 }));
             }
             else if (buttonCommandType == ButtonCommandType.Key0_LClick)
             {
                 mainWindow.BeginInvoke(new Action(() =>
                 {
-                    mainWindow.DoButtonEvent(buttonCommandType);
+                    mainWindow.DoButtonEvent(command);
                 }));
             }
             else if (buttonCommandType == ButtonCommandType.Key1_LClick)
             {
                 mainWindow.BeginInvoke(new Action(() =>
                 {
-                    mainWindow.DoButtonEvent(buttonCommandType);
+                    mainWindow.DoButtonEvent(command);
                 }));
             }
             else if (buttonCommandType == ButtonCommandType.Key2_LClick)
@@ -230,7 +234,7 @@ namespace ObroVel.VituralKey
                 IsDoAction = false;
                 mainWindow.BeginInvoke(new Action(() =>
                 {
-                    mainWindow.DoButtonEvent(buttonCommandType);
+                    mainWindow.DoButtonEvent(command);
                 }));
             }
             else

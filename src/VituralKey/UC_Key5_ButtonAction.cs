@@ -305,8 +305,9 @@ namespace ObroVel.VituralKey
                 // the one written last (the highest key) wins.
                 if (buttonCommandType != ButtonCommandType.None)
                 {
+                    // Handed on once, then cleared, so a slow next pass does not run it again.
                     ButtonCommandDo(mainWindow);
-
+                    buttonCommandType = ButtonCommandType.None;
                 }
                 #endregion
                 // The 100 ms sleep, plus up to 300 ms per register read, sets the timing
@@ -329,6 +330,7 @@ namespace ObroVel.VituralKey
             // ms gap and the third a 400 ms gap, so both are dropped.
             TimeSpan now = new TimeSpan(System.DateTime.Now.Ticks);
             TimeSpan BtnClickTimeSpan = now.Subtract(LastBtnClickTimeSpan);
+            ButtonCommandType command = buttonCommandType;
             LastBtnClickTimeSpan = now; //更新
             // The left side is the local interval just computed and the right side is the 500 ms
             // class field of the same name. The class name qualifies it to avoid the local
@@ -346,23 +348,23 @@ namespace ObroVel.VituralKey
             #region Key_触发操作
             if (buttonCommandType == ButtonCommandType.Key0_Click)
             {
-                mainWindow.DoButtonEvent(buttonCommandType);
+                mainWindow.DoButtonEvent(command);
             }
             else if (buttonCommandType == ButtonCommandType.Key1_Click)
             {
-                mainWindow.DoButtonEvent(buttonCommandType);
+                mainWindow.DoButtonEvent(command);
             }
             else if (buttonCommandType == ButtonCommandType.Key2_Click)
             {
-                mainWindow.DoButtonEvent(buttonCommandType);
+                mainWindow.DoButtonEvent(command);
             }
             else if (buttonCommandType == ButtonCommandType.Key0_LClick)
             {
-                mainWindow.DoButtonEvent(buttonCommandType);
+                mainWindow.DoButtonEvent(command);
             }
             else if (buttonCommandType == ButtonCommandType.Key1_LClick)
             {
-                mainWindow.DoButtonEvent(buttonCommandType);
+                mainWindow.DoButtonEvent(command);
             }
             else if (buttonCommandType == ButtonCommandType.Key2_LClick)
             {
@@ -371,11 +373,11 @@ namespace ObroVel.VituralKey
                 CaptureSDK.WriteDsp(IOStateAddress3, led_readvalue ^ 0x08, dspTimeOut);//清除led标志位（点触发）重新开灯
                 IsDoAction = false;
                 // BeginInvoke queues the handler on the form's UI thread and returns at once, so
-                // the poll loop is not held up by the UI. The lambda reads the static
-                // buttonCommandType when it runs, not when it is queued.
+                // the poll loop is not held up by the UI. The lambda hands on the command as it
+                // was when it was queued.
                 mainWindow.BeginInvoke((Action)(() =>
                 {
-                    mainWindow.DoButtonEvent(buttonCommandType);
+                    mainWindow.DoButtonEvent(command);
                 }));
 
 

@@ -48,12 +48,15 @@ namespace ObroVel.WinFormCtl
             Rectangle TextRect = new Rectangle(0, Height * 4 / 5, Width, Height / 5 + 3);
             if (MyCapture)
             {
-                e.Graphics.DrawString(Text, new Font(Font.FontFamily, Font.Size + 0.3F,FontStyle.Bold), drawBrush, TextRect, drawFormat);
+                using (Font bold = new Font(Font.FontFamily, Font.Size + 0.3F,FontStyle.Bold))
+                    e.Graphics.DrawString(Text, bold, drawBrush, TextRect, drawFormat);
             }
             else
             {
                 e.Graphics.DrawString(Text, Font, drawBrush, TextRect, drawFormat);
             }
+            drawBrush.Dispose();
+            drawFormat.Dispose();
         }
 
         protected override void OnMouseEnter(EventArgs e)

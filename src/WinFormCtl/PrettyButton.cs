@@ -37,7 +37,7 @@ namespace ObroVel.WinFormCtl
         public Color _gradientColorTo = Color.Black;
 
         [Category("Me"), Browsable(true), ReadOnly(false)]
-        [DefaultValue(typeof(Color), "64, 158, 255")]
+        [DefaultValue(typeof(Color), "34, 54, 110")]
         public Color NormalColor
         {
             get { return _normalColor; }
@@ -45,7 +45,7 @@ namespace ObroVel.WinFormCtl
         }
 
         [Category("Me"), Browsable(true), ReadOnly(false)]
-        [DefaultValue(typeof(Color), "102,177,255")]
+        [DefaultValue(typeof(Color), "64, 158, 255")]
         public Color HoverColor
         {
             get { return _hoverColor; }
@@ -218,6 +218,7 @@ namespace ObroVel.WinFormCtl
             LinearGradientBrush grBrush = new LinearGradientBrush(ClientRectangle, rectBgColor,
             GradientColorTo, 90);
             e.Graphics.FillRectangle(grBrush, ClientRectangle);
+            grBrush.Dispose();
 
             using (var bkBrush = new SolidBrush(bgColor))
             {
@@ -237,6 +238,8 @@ namespace ObroVel.WinFormCtl
                     // IsAutoForeColor say.
                     e.Graphics.DrawString(Text, Font, Brushes.DarkSlateBlue, bgRect, drawFormat);
                 }
+                drawBrush.Dispose();
+                drawFormat.Dispose();
             }
         }
 

@@ -17,7 +17,7 @@ namespace ObroVel.WinFormCtl
             {
                 using (Graphics g = Graphics.FromHwnd(this.Handle))
                 {
-                    g.DrawString(this.Text + "*****", this.Font, Brushes.Black, this.Location);
+                    g.DrawString(this.Text + "*****", this.Font, Brushes.Black, Point.Empty);
                 }
             }
         }

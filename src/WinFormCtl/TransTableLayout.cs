@@ -31,7 +31,7 @@ namespace ObroVel.WinFormCtl
 
         [Bindable(true)]
         [Category("Custom")]
-        [DefaultValue(125)]
+        [DefaultValue(20)]
         [Description("背景的透明度. 有效值0-255")]
         public int Opacity
         {

@@ -126,6 +126,10 @@ namespace Obrovel.Tests
                 // The four tiles are full; the next press saves them as one photo.
                 TakePhoto(form);
                 Assert.Single(Pictures(form));
+                // An edited picture saved in four-grid mode is the first tile of the next photo; the back key takes it off again.
+                Fixture.Call(form, "EditPic_OnSaved", new Bitmap(320, 240));
+                Assert.Single(Pictures(form));
+                form.DoButtonEvent(ButtonCommandType.Key2_Click);
                 form.DoButtonEvent(ButtonCommandType.Key2_Click);
                 Assert.Equal(Color.Transparent, Fixture.Find<ImageButton>(form, "imageButton4Grid").BackColor);
             }
@@ -289,6 +293,28 @@ namespace Obrovel.Tests
                 Assert.False(File.Exists(photo.FileFullPath));
             }
             finally { Environment.SetEnvironmentVariable("CAPTURE_STANDIN_TYPE", null); Fixture.Stop(form); }
+        }
+
+        [Fact]
+        public void AKeyCommandReachesTheWindowAsItWasWhenPosted()
+        {
+            var form = Fixture.StartMainForm();
+            try
+            {
+                foreach (var type in new[] { typeof(ObroVel.VituralKey.IOCA_Key3_ButtonAction), typeof(ObroVel.VituralKey.IOCA_Key5_ButtonAction), typeof(ObroVel.VituralKey.SELSARA_Key3_ButtonAction) })
+                {
+                    var flags = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic;
+                    type.GetField("LastBtnClickTimeSpan", flags).SetValue(null, TimeSpan.Zero);
+                    var command = type.GetField("buttonCommandType", flags);
+                    command.SetValue(null, ButtonCommandType.Key0_Click);
+                    int before = Pictures(form).Count;
+                    type.GetMethod("ButtonCommandDo").Invoke(Activator.CreateInstance(type), new object[] { form });
+                    // The polling thread's next pass clears the command before the window runs the posted call.
+                    command.SetValue(null, ButtonCommandType.None);
+                    Assert.True(Fixture.WaitFor(() => Pictures(form).Count == before + 1), type.Name);
+                }
+            }
+            finally { Fixture.Stop(form); }
         }
     }
 }

@@ -32,12 +32,13 @@ namespace Obrovel.Tests
         public void InitUpgradesAnOlderDatabaseOnce()
         {
             Fixture.FreshDatabase();
-            SQLiteHelper.ExecuteNonQuery("drop table Treatment; create table Treatment(Id bigint, PId bigint, Name nvarchar(40), CheckTime datetime, primary key(Id)); drop table TreatmentTemplate;");
+            SQLiteHelper.ExecuteNonQuery("drop table Treatment; create table Treatment(Id bigint, PId bigint, Name nvarchar(40), CheckTime datetime, primary key(Id)); drop table TreatmentTemplate; drop table Device;");
             SysDatabase.Init();
             Assert.True(SQLiteHelper.ExistField("Treatment", "LT1"));
             Assert.True(SQLiteHelper.ExistField("Treatment", "RB8"));
             Assert.True(SQLiteHelper.ExistField("Treatment", "Knd"));
             Assert.True(SQLiteHelper.ExistsTable("TreatmentTemplate"));
+            Assert.True(SQLiteHelper.ExistField("Device", "IsDefaultDevice"));
             var columns = SQLiteHelper.LoadDataTableFillSchema("Treatment").Columns.Count;
             SysDatabase.Init();
             Assert.Equal(columns, SQLiteHelper.LoadDataTableFillSchema("Treatment").Columns.Count);
@@ -61,6 +62,10 @@ namespace Obrovel.Tests
             Assert.Equal("Patient", found.TableName);
             Assert.False(SQLiteHelper.ExistsTable("Nothing"));
             Assert.False(SQLiteHelper.ExistField("Nothing", "Id"));
+
+            var pair = new DataTable("Pair");
+            pair.PrimaryKey = new[] { pair.Columns.Add("A", typeof(long)), pair.Columns.Add("B", typeof(long)) };
+            Assert.True(SQLiteHelper.CreateTable(pair));
         }
     }
 }

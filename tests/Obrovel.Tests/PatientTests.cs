@@ -93,8 +93,10 @@ namespace Obrovel.Tests
                 Assert.Equal(1L, Count("select count(*) from Patient"));
                 Assert.Equal("Bea", SQLiteHelper.ExecuteScalar("select Name from Patient"));
 
+                var link = Links(form, "BtnDel").Single();
                 using (new DialogAnswerer(DialogResult.OK))
                     ClickLink(form, "BtnDel", "Bea");
+                Assert.True(link.IsDisposed);
                 Assert.Equal(0L, Count("select count(*) from Patient"));
                 Assert.Empty(Links(form, "BtnDel"));
                 Fixture.Call(form, "bufferedPanel1_MouseDown", null, new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
@@ -160,6 +162,8 @@ namespace Obrovel.Tests
                     Assert.Contains(answerer.Seen, s => s.Contains(MainForm.LoadResFromKey("save sucess")));
                     Assert.Equal("latest", result);
                     ClickLink(form, "TreatmentPrinterTittle", "Dora");
+                    Assert.Contains("not record found", answerer.Seen.Last());
+                    Fixture.Call(form, "uiButton2_Click", null, EventArgs.Empty);
                     Assert.Contains("not record found", answerer.Seen.Last());
                 }
                 // A closed dialog that is left to the finalizer can lay itself out after its font is freed, which ends the process.

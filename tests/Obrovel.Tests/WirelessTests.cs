@@ -22,7 +22,7 @@ namespace Obrovel.Tests
     public class WirelessTests
     {
         /// <summary>One request to the program's picture server on this machine; the answer as text.</summary>
-        static string Request(string head, byte[] body = null)
+        static string Request(string head, byte[] body = null, int size = 16372)
         {
             using (var client = new TcpClient("127.0.0.1", 80))
             {
@@ -31,15 +31,15 @@ namespace Obrovel.Tests
                 stream.Write(bytes, 0, bytes.Length);
                 if (body != null)
                 {
-                    // Chunks of 16372 bytes, each length in four hex digits, as a camera sends them.
-                    for (int at = 0; at <= body.Length; at += 16372)
+                    // Chunks of the given size (a camera sends 16372 bytes), each length in four hex digits.
+                    for (int at = 0; at <= body.Length; at += size)
                     {
-                        int n = Math.Min(16372, body.Length - at);
+                        int n = Math.Min(size, body.Length - at);
                         var chunk = Encoding.ASCII.GetBytes(n.ToString("x4") + "\r\n");
                         stream.Write(chunk, 0, chunk.Length);
                         stream.Write(body, at, n);
                         stream.Write(new byte[] { 13, 10 }, 0, 2);
-                        if (n < 16372) break;
+                        if (n < size) break;
                     }
                     stream.Write(Encoding.ASCII.GetBytes("0\r\n\r\n"), 0, 5);
                 }
@@ -70,10 +70,13 @@ namespace Obrovel.Tests
                 SQLiteHelper.ExecuteNonQuery("insert into Patient(Id, Name, DeviceId) values(1, 'Gus', 'CAM1'); insert into Patient(Id, Name, DeviceId) values(2, 'Hal', 'CAM2')");
                 SysDatabase.Device = SQLiteHelper.LoadDataTable("Device");
             });
+            foreach (var cam in new[] { "CAM1", "CAM2" })
+            {
+                var dir = Path.Combine(Application.StartupPath, cam);
+                if (Directory.Exists(dir)) Directory.Delete(dir, true);
+                Directory.CreateDirectory(dir);
+            }
             var folder = Path.Combine(Application.StartupPath, "CAM1");
-            if (Directory.Exists(folder)) Directory.Delete(folder, true);
-            Directory.CreateDirectory(folder);
-            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "CAM2"));
             try
             {
                 Assert.Equal("Gus", Fixture.Find<Label>(main, "uiTextBoxName").Text);
@@ -91,6 +94,9 @@ namespace Obrovel.Tests
                 Request("PUT /CAM2/y.jpg?uploads HTTP/1.1\r\nContent-Length: " + jpeg.Length + "\r\n\r\n", jpeg);
                 Assert.True(Fixture.WaitFor(() => Count("select count(*) from TreatmentFiles f join Treatment t on t.Id = f.TreatmentId where t.PId = 2 and date(t.CheckTime) = date('now')") >= 1));
                 Assert.Single(pictures);
+                // Small chunks, and an absolute URL in the request line, as the camera's own documentation shows.
+                Request("PUT http://127.0.0.1/CAM2/z.jpg?uploads HTTP/1.1\r\nContent-Length: " + body.Length + "\r\n\r\n", body, 1000);
+                Assert.Contains(Directory.GetFiles(Path.Combine(Application.StartupPath, "CAM2")), f => File.ReadAllBytes(f).SequenceEqual(body));
 
                 var name = Path.GetFileName(stored);
                 Assert.Contains("<Key>" + name + "</Key>", Request("GET /CAM1/?prefix=&max-keys=100 HTTP/1.1\r\nHost: x\r\n\r\n"));
@@ -102,7 +108,9 @@ namespace Obrovel.Tests
                         Assert.True(Fixture.WaitFor(() => answerer.Seen.Any(s => s.StartsWith("MessageForm"))), "pushed");
                 }
                 Assert.Empty(main.WaitPushFiles);
+                var watch = System.Diagnostics.Stopwatch.StartNew();
                 Assert.DoesNotContain("200 OK", Request("GET /CAM1/../../../../etc/hostname HTTP/1.1\r\nHost: x\r\n\r\n"));
+                Assert.True(watch.ElapsedMilliseconds < 3000, "a failed request's connection is closed");
                 Request("DELETE /CAM1/" + name + " HTTP/1.1\r\nHost: x\r\n\r\n");
                 Assert.False(File.Exists(stored));
             }
@@ -150,8 +158,35 @@ namespace Obrovel.Tests
                     device.Disconnect();
                     Assert.Equal(new[] { "connected", "disconnected" }, events);
                 }
-                listener.Stop();
                 Thread.Sleep(700);
+                // A device that closes the connection without answering: the connect fails, and the next one goes through.
+                device.AutoConn = true;
+                var closing = listener.AcceptSocketAsync();
+                var connect1 = new Thread(device.Connect);
+                connect1.Start();
+                closing.Result.Close();
+                connect1.Join(5000);
+                Assert.Equal("failed", events.Last());
+                Assert.False(device.IsConnected);
+                var accept2 = listener.AcceptSocketAsync();
+                var connect2 = new Thread(device.Connect);
+                connect2.Start();
+                using (var peer = accept2.Result)
+                {
+                    peer.Receive(new byte[64]);
+                    peer.Send(new byte[8]);
+                    connect2.Join(5000);
+                    Assert.Equal("connected", events.Last());
+                    // A device that resets the link: the socket is closed and the device connects again.
+                    var again = listener.AcceptSocketAsync();
+                    peer.LingerState = new LingerOption(true, 0);
+                    peer.Close();
+                    Assert.True(again.Wait(10000));
+                    device.AutoConn = false;
+                    again.Result.Close();
+                }
+                Thread.Sleep(700);
+                listener.Stop();
                 device.Connect();
                 Assert.Equal("failed", events.Last());
             }
@@ -212,6 +247,16 @@ namespace Obrovel.Tests
             Assert.True(Convert.ToBoolean(SysDatabase.SysParam.Rows[0]["IsDisplayDefaultDevice"]));
             AppConfig.PushType = 0;
             AppConfig.IsDisplayDefaultDevice = false;
+
+            // The search's wait form stops moving its picture once it is closed.
+            var wait = new FormWait();
+            wait.Show();
+            var picture = Fixture.Field<PictureBox>(wait, "pictureBox1");
+            wait.Close();
+            int moves = 0;
+            picture.LocationChanged += (s, e) => moves++;
+            Fixture.Pump(1200);
+            Assert.Equal(0, moves);
 
             using (var capture = new CaptureForm())
             {
