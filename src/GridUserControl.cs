@@ -301,14 +301,19 @@ namespace ObroVel
             this.bufferedTableLayoutGrid.ColumnStyles.Clear();
 
             // Handlers are removed before Controls.Clear; the row labels and links (those with a
-            // row tag) and the title labels are disposed, the edit controls are kept.
-            foreach (var btn in this.bufferedTableLayoutGrid.Controls.Cast<Control>().ToList())
+            // row tag) and the title labels are disposed, the edit controls are kept. The rows go
+            // once the current event is over, as a click on one of their links may have led here.
+            var rows = this.bufferedTableLayoutGrid.Controls.Cast<Control>().Where(c => c.Tag != null).ToList();
+            foreach (var btn in this.bufferedTableLayoutGrid.Controls)
             {
                 ((Control)btn).Click -= this.CellClick;
                 ((Control)btn).Click-= this.Grid_LinkBtn_Click;
-                if (btn.Tag != null) btn.Dispose();
             }
             this.bufferedTableLayoutGrid.Controls.Clear();
+            if (IsHandleCreated)
+                BeginInvoke((Action)(() => rows.ForEach(row => row.Dispose())));
+            else
+                rows.ForEach(row => row.Dispose());
             this.bufferedTableLayoutGrid.RowStyles.Clear();
             this.transTableLayoutTitle.Controls.Cast<Control>().ToList().ForEach(lbl => lbl.Dispose());
             this.transTableLayoutTitle.Controls.Clear();

@@ -96,6 +96,7 @@ namespace Obrovel.Tests
                 var link = Links(form, "BtnDel").Single();
                 using (new DialogAnswerer(DialogResult.OK))
                     ClickLink(form, "BtnDel", "Bea");
+                Fixture.Pump(100);
                 Assert.True(link.IsDisposed);
                 Assert.Equal(0L, Count("select count(*) from Patient"));
                 Assert.Empty(Links(form, "BtnDel"));

@@ -73,6 +73,8 @@ namespace Obrovel.Tests
                 var pdf = Directory.GetFiles(Path.Combine(Application.StartupPath, "ObrovelData", "export"), "*.pdf").Single();
                 Assert.Contains(Path.GetFileNameWithoutExtension(pdf), url.Text);
                 Assert.Equal(File.ReadAllBytes(pdf), File.ReadAllBytes(Path.Combine(Oss, "acjpg", Path.GetFileNameWithoutExtension(pdf))));
+                // The cloud store's signed address for deleting the report carries its signature.
+                Assert.Contains("Signature=", ObroVel.OSS.AliyunOss.Instance.GetDeleteFileOssUrl("acjpg", Path.GetFileNameWithoutExtension(pdf)));
                 report.Dispose();
             }
             finally { Fixture.Stop(main); }

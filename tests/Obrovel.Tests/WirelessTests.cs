@@ -111,6 +111,12 @@ namespace Obrovel.Tests
                 var watch = System.Diagnostics.Stopwatch.StartNew();
                 Assert.DoesNotContain("200 OK", Request("GET /CAM1/../../../../etc/hostname HTTP/1.1\r\nHost: x\r\n\r\n"));
                 Assert.True(watch.ElapsedMilliseconds < 3000, "a failed request's connection is closed");
+                // A client that leaves in the middle of its request line leaves no thread spinning behind.
+                using (var client = new TcpClient("127.0.0.1", 80)) client.GetStream().Write(Encoding.ASCII.GetBytes("GET /CAM1/"), 0, 10);
+                Thread.Sleep(300);
+                var cpu = System.Diagnostics.Process.GetCurrentProcess().TotalProcessorTime;
+                Thread.Sleep(1000);
+                Assert.True((System.Diagnostics.Process.GetCurrentProcess().TotalProcessorTime - cpu).TotalMilliseconds < 700, "a dropped request does not spin");
                 Request("DELETE /CAM1/" + name + " HTTP/1.1\r\nHost: x\r\n\r\n");
                 Assert.False(File.Exists(stored));
             }
