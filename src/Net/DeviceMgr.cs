@@ -273,7 +273,7 @@ namespace ObroVel.Net
                 catch (Exception ex)
                 {
                     Program.Loger.Error(ex);
-                    m_tcpClient.Close();
+                    m_tcpClient?.Close();
                     // A failed attempt is reported and not retried here.
                     OnConnecFailed?.Invoke(this, ex.Message);
                     return;
