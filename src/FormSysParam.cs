@@ -38,7 +38,6 @@ namespace ObroVel
         public FormSysParam()
         {
             InitializeComponent();
-            System.Threading.Thread.CurrentThread.CurrentCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
             this.FormBorderStyle = FormBorderStyle.None;
             // Only the first row is read. With an empty table the fields keep their designer text,
             // except the root path below.

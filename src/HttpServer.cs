@@ -52,7 +52,6 @@ namespace ObroVel
         {
             byte[] readbuffer = new byte[1024];
             int count = 0;
-            count = 0;
             while (true)
             {
                 if (count > 10 && readbuffer[count - 4] == '\r' && readbuffer[count - 3] == '\n' &&

@@ -230,7 +230,6 @@ namespace ObroVel
         public MainForm()
         {
             InitializeComponent();
-            Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentCulture;
             this.FormBorderStyle = FormBorderStyle.None;
             this.WindowState = FormWindowState.Normal;
             this.StartPosition = FormStartPosition.CenterScreen;
@@ -626,7 +625,7 @@ namespace ObroVel
 
                         var picRootPath = now.ToString("yyyyMMdd");
 
-                        string videoFileFullPath = $"{VideoRootPath}\\{picRootPath}\\{this.uiTextBoxName.Text}"; ;
+                        string videoFileFullPath = $"{VideoRootPath}\\{picRootPath}\\{this.uiTextBoxName.Text}";
                         if (!Directory.Exists(videoFileFullPath))
                         {
                             Directory.CreateDirectory(videoFileFullPath);
@@ -1054,7 +1053,7 @@ namespace ObroVel
                     if (dr["cls"].ToString() == "1")
                     {
                         string path = $"{PicRootPath}\\{datestr}\\{this.uiTextBoxName.Text}\\{pictureBox.Id}.jpg";
-                        pictureBox.Image = (Bitmap)MainForm.ReadImageFile(path);
+                        pictureBox.Image = MainForm.ReadImageFile(path);
                         if (pictureBox.Image != null)
                         {
                             this.uiFlowLayoutPanelPicture.Controls.Add(pictureBox);
@@ -1069,7 +1068,7 @@ namespace ObroVel
                     else
                     {
                         string path = $"{VideoRootPath}\\{datestr}\\{this.uiTextBoxName.Text}\\";
-                        pictureBox.Image = (Bitmap)MainForm.ReadImageFile(path + "\\thump\\" + pictureBox.Id + ".jpg");
+                        pictureBox.Image = MainForm.ReadImageFile(path + "\\thump\\" + pictureBox.Id + ".jpg");
                         var existMp4 = File.Exists(path + "\\" + pictureBox.Id + ".mp4");
                         if (pictureBox.Image != null & existMp4)
                         {
@@ -1130,7 +1129,7 @@ namespace ObroVel
                     pictureBox.SizeMode = PictureBoxSizeMode.StretchImage;
                     var datestr = pictureBox.Id.Substring(0, 8);
 
-                    pictureBox.Image = (Bitmap)MainForm.ReadImageFile(fi.FullName);
+                    pictureBox.Image = MainForm.ReadImageFile(fi.FullName);
                     if (pictureBox.Image != null)
                     {
                         this.uiFlowLayoutPanelPicture.Controls.Add(pictureBox);
@@ -1537,7 +1536,7 @@ namespace ObroVel
                 var box = m_pictures.FirstOrDefault(t => t.Id == filename);
                 if (box != null)
                 {
-                    box.Image = (Bitmap)MainForm.ReadImageFile(e.FullPath);
+                    box.Image = MainForm.ReadImageFile(e.FullPath);
                     if (box.IsSelected)
                     {
                         lock (this)
@@ -1692,7 +1691,7 @@ namespace ObroVel
             var now = System.DateTime.Now;
             var picRootPath = now.ToString("yyyyMMdd");
             string id = now.ToString("yyyyMMddHHmmssf");
-            string picFileFullPath = $"{PicRootPath}\\{picRootPath}\\{name}"; ;
+            string picFileFullPath = $"{PicRootPath}\\{picRootPath}\\{name}";
             if (!Directory.Exists(picFileFullPath))
             {
                 Directory.CreateDirectory(picFileFullPath);
@@ -1704,8 +1703,7 @@ namespace ObroVel
                 bmp.Save((ExportImgPath + "\\" + id + ".jpg").Replace('\\', '/'), ImageFormat.Jpeg);
             }
 
-            MyPicture picture = null;
-            picture = new MyPicture();
+            MyPicture picture = new MyPicture();
             picture.Id = id;
             picture.Image = bmp;
             picture.FileFullPath = picFileFullPath;
@@ -1791,7 +1789,7 @@ namespace ObroVel
             var now = System.DateTime.Now;
             var picRootPath = now.ToString("yyyyMMdd");
             string id = now.ToString("yyyyMMddHHmmssf");
-            string picFileFullPath = $"{PicRootPath}\\{picRootPath}\\{drP["Name"].ToString()}"; ;
+            string picFileFullPath = $"{PicRootPath}\\{picRootPath}\\{drP["Name"].ToString()}";
             if (!Directory.Exists(picFileFullPath))
             {
                 Directory.CreateDirectory(picFileFullPath);
@@ -1952,8 +1950,7 @@ namespace ObroVel
                             }
                             FileStream fs=    File.OpenRead(path);
 
-                            int fileSize = 0;
-                            fileSize = (int)fs.Length;
+                            int fileSize = (int)fs.Length;
                             byte[] buffer = new byte[fileSize];
                             fs.Read(buffer, 0, fileSize);
                             fs.Close();
@@ -2040,8 +2037,7 @@ namespace ObroVel
                     return null;
                 }
                 FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-                int fileSize = 0;
-                fileSize = (int)fs.Length;
+                int fileSize = (int)fs.Length;
                 byte[] buffer = new byte[fileSize];
                 fs.Read(buffer, 0, fileSize);
                 fs.Close();
@@ -2082,8 +2078,8 @@ namespace ObroVel
             {
                 mgrForm = new PatientMgrForm(PID);
             }
-            int px = (int)(this.bufferedTableLayoutLeftCenter.Width - mgrForm.Width) / 2;
-            int py = (int)(this.bufferedTableLayoutLeftCenter.Height - mgrForm.Height) / 2 + 100;
+            int px = (this.bufferedTableLayoutLeftCenter.Width - mgrForm.Width) / 2;
+            int py = (this.bufferedTableLayoutLeftCenter.Height - mgrForm.Height) / 2 + 100;
             mgrForm.Left = px;
             mgrForm.Top = py;
             if (mgrForm.ShowDialog() == DialogResult.OK)
@@ -2382,7 +2378,6 @@ namespace ObroVel
             ToolSet.Text = LoadResFromKey("config");
             ToolDevice.Text = LoadResFromKey("device");
             ToolPushFile.Text = LoadResFromKey("pushfile");
-            this.labelAge.Font = this.labelAge.Font;
             this.labelName.Font = this.labelAge.Font;
             this.labelSex.Font = this.labelAge.Font;
             this.labelTel.Font = this.labelAge.Font;
@@ -2507,7 +2502,7 @@ namespace ObroVel
                 DateTime now = System.DateTime.Now;
                 var picRootPath = now.ToString("yyyyMMdd");
                 string id = now.ToString("yyyyMMddHHmmssf");
-                string picFileFullPath = $"{PicRootPath}\\{picRootPath}\\{uiTextBoxName.Text}"; ;
+                string picFileFullPath = $"{PicRootPath}\\{picRootPath}\\{uiTextBoxName.Text}";
                 if (Directory.Exists(picFileFullPath))
                 {
                     i.Arguments = "\"" + picFileFullPath + "\"";
@@ -2615,8 +2610,8 @@ namespace ObroVel
         {
             ToolSearch.Enabled = false;
             FormWait waitform = new FormWait();
-            int px = (int)(this.bufferedTableLayoutLeftCenter.Width - waitform.Width) / 2;
-            int py = (int)(this.bufferedTableLayoutLeftCenter.Height - waitform.Height) / 2;
+            int px = (this.bufferedTableLayoutLeftCenter.Width - waitform.Width) / 2;
+            int py = (this.bufferedTableLayoutLeftCenter.Height - waitform.Height) / 2;
             waitform.Left = px;
             waitform.Top = py;
             waitform.Show();

@@ -27,8 +27,6 @@ namespace ObroVel
         public PatientMgrForm()
         {
             InitializeComponent();
-            System.Globalization.CultureInfo culture = Thread.CurrentThread.CurrentCulture;
-            Thread.CurrentThread.CurrentCulture = culture;
             FormBorderStyle = FormBorderStyle.None;
             gridUserControl1.TitleHeight = 45;
             gridUserControl1.AllowAdd = true;
@@ -61,8 +59,6 @@ namespace ObroVel
             // PID is set before the query below runs, so the constructor's first search already
             // includes the row whose id equals it.
             PID = pid;
-            System.Globalization.CultureInfo culture = Thread.CurrentThread.CurrentCulture;
-            Thread.CurrentThread.CurrentCulture = culture;
             this.StartPosition = FormStartPosition.CenterScreen;
             FormBorderStyle = FormBorderStyle.None;
             gridUserControl1.TitleHeight = 45;

@@ -520,13 +520,11 @@ namespace ObroVel
                 DapterTarget.FillSchema(TableTarget, SchemaType.Mapped);
                 foreach (DataRow DR in SourceDataTable.Rows)
                 {
-                    // This row is not used; the next line adds the row from the source values.
-                    TableTarget.NewRow();
                     // ItemArray is matched to the columns by position, so the source must have the
                     // same columns in the same order as the stored table.
                     TableTarget.Rows.Add(DR.ItemArray);
                 }
-                SQLiteCommandBuilder bld = new SQLiteCommandBuilder(DapterTarget); ; //必须使用命令构造器，否则不能更新 
+                SQLiteCommandBuilder bld = new SQLiteCommandBuilder(DapterTarget); //必须使用命令构造器，否则不能更新 
                 bld.RefreshSchema();
                 DapterTarget.Update(TableTarget);
                 Conn.Close();

@@ -65,7 +65,6 @@ namespace ObroVel.Net
                         {
                             udpc.Send(sendBuff, sendBuff.Length, ipEndPoint);
                             byte[] recBuff = udpc.Receive(ref iPEndPoint1);
-                            var hex = BitConverter.ToString(recBuff);
                             // The ID is the 12 bytes from offset 8 in the ANSI code page. A
                             // shorter reply throws and is caught.
                             var deviceID = Encoding.Default.GetString(recBuff, 8, 12);
