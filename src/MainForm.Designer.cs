@@ -115,7 +115,7 @@ namespace ObroVel
             catch (Exception e) when (e is DllNotFoundException || e is EntryPointNotFoundException)
             {
                 var dialog = (dwFlags & 2) == 0 ? Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal) : null;
-                dialog?.BeginInvoke((Action)(() => dialog.DialogResult = bVk == 13 ? DialogResult.OK : DialogResult.Cancel));
+                dialog?.BeginInvoke((Action)(() => dialog.DialogResult = bVk == (byte)Keys.Enter ? DialogResult.OK : DialogResult.Cancel));
             }
         }
 
@@ -207,7 +207,7 @@ namespace ObroVel
                 Graphics g = Graphics.FromImage(bmp);
                 IntPtr hdcScreen = g.GetHdc();
                 IntPtr hdcWindow = GetDC(GetDesktopWindow());
-                BitBlt(hdcScreen, 0, 0, rect.Width, rect.Height, hdcWindow, 0, 0, 0x00CC0020);
+                BitBlt(hdcScreen, 0, 0, rect.Width, rect.Height, hdcWindow, 0, 0, (int)TernaryRasterOperations.SRCCOPY);
                 g.ReleaseHdc(hdcScreen);
                 ReleaseDC(GetDesktopWindow(), hdcWindow);
                 g.Dispose();
@@ -1246,14 +1246,14 @@ namespace ObroVel
             {
                 if (button == ButtonCommandType.Key1_Click)
                 {
-                    keybd_event(13, 0, 0, 0);
-                    keybd_event(13, 0, 2, 0);
+                    keybd_event((byte)Keys.Enter, 0, 0, 0);
+                    keybd_event((byte)Keys.Enter, 0, 2, 0);
                     UserModel = MainUserModel.Photo;
                 }
                 else
                 {
-                    keybd_event(27, 0, 0, 0);
-                    keybd_event(27, 0, 2, 0);
+                    keybd_event((byte)Keys.Escape, 0, 0, 0);
+                    keybd_event((byte)Keys.Escape, 0, 2, 0);
                     UserModel = MainUserModel.Photo;
                     return;
                 }
