@@ -65,8 +65,8 @@ namespace ObroVel
             string header = System.Text.Encoding.Default.GetString(readbuffer, 0, count);
             Program.Loger.Info(header);
 
-            string[] hehList = header.Split(new char[] { '\r', '\n' });
-            foreach (var h in hehList)
+            string[] headerLines = header.Split(new char[] { '\r', '\n' });
+            foreach (var h in headerLines)
             {
                 if (h.Length > 0)
                 {
@@ -197,7 +197,7 @@ namespace ObroVel
             var deviceId = new Uri(new Uri("http://localhost"), url).AbsolutePath.Split(new char[] { '/' })[1];
             var fullname = Application.StartupPath + "/" + deviceId + "/" + strfilename;
             EnsureUnderStartupPath(fullname);
-            using var outPath = new FileStream(fullname, FileMode.Create, FileAccess.Write);
+            using var outFile = new FileStream(fullname, FileMode.Create, FileAccess.Write);
             #endregion
 
             int thisBlockContentLength;
@@ -230,7 +230,7 @@ namespace ObroVel
                     count += ReadSome(ns, content, count, content.Length - count);
                 }
 
-                outPath.Write(content, 0, content.Length);
+                outFile.Write(content, 0, content.Length);
 
                 count = 0;
                 while (count < 2)
@@ -246,7 +246,7 @@ namespace ObroVel
                 count += ReadSome(ns, readbuffer, count, 2 - count);
             }
 
-            outPath.Close();
+            outFile.Close();
 
             OnDeviceReceivedJpg?.Invoke(deviceId, fullname);
         }
@@ -279,8 +279,8 @@ namespace ObroVel
             str.AppendLine(string.Format("Date: {0}", DateTime.Now.ToString("r")));
             str.AppendLine();
 
-            byte[] rec401 = System.Text.Encoding.UTF8.GetBytes(str.ToString());
-            ns.Write(rec401, 0, rec401.Length);
+            byte[] response = System.Text.Encoding.UTF8.GetBytes(str.ToString());
+            ns.Write(response, 0, response.Length);
             s.Close();
         }
 

@@ -312,7 +312,7 @@ namespace ObroVel
             this.KeyPreview = true;
             this.KeyDown += MainForm_KeyDown;
             this.FormClosed += MainForm_FormClosed;
-            this.videoSourcePlayerCamera.NewFrame += VideoSourcePlayer1_NewFrame;
+            this.videoSourcePlayerCamera.NewFrame += VideoSourcePlayerCamera_NewFrame;
             bufferedPanelPicVlcContainer.Resize += BufferedPanelPicVlcContainer_Resize;
             #endregion
             this.vlcControlHisMp4.Hide();
@@ -542,7 +542,7 @@ namespace ObroVel
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="image"></param>
-        private void VideoSourcePlayer1_NewFrame(object sender, ref Bitmap image)
+        private void VideoSourcePlayerCamera_NewFrame(object sender, ref Bitmap image)
         {
             if (UserModel == MainUserModel.None)
             {
@@ -963,8 +963,8 @@ namespace ObroVel
         {
             var picRootPath = id.Substring(0, 8);
 
-            string videoFileFullPath = $"{PicRootPath}\\{picRootPath}\\{this.uiTextBoxName.Text}\\{id}.jpg";
-            return videoFileFullPath;
+            string picFileFullPath = $"{PicRootPath}\\{picRootPath}\\{this.uiTextBoxName.Text}\\{id}.jpg";
+            return picFileFullPath;
         }
 
         private void VideoBox_OnClosing(object sender, CancelEventArgs e)

@@ -145,7 +145,7 @@ namespace ObroVel
         {
 
             uiTextBoxName.Text = uiTextBoxName.Text.Trim();
-            List<SQLiteParameter> r = new List<SQLiteParameter> {
+            List<SQLiteParameter> parameters = new List<SQLiteParameter> {
                     new SQLiteParameter { ParameterName="@Start", Value=uiDatePickerStart.Value.Date, DbType=DbType.DateTime } ,
                     new SQLiteParameter { ParameterName="@end", Value=uiDatePickerEnd.Value.Date.AddDays(1), DbType=DbType.DateTime },
                     new SQLiteParameter { ParameterName="@PID", Value=PID ?? DBNull.Value }
@@ -156,16 +156,16 @@ namespace ObroVel
             string namesql = uiTextBoxName.Text.Length == 0 ? "" : "and name like @Name";
             string phonesql = uiTextBoxTel.Text.Length == 0 ? "" : "and Mobil like @Mobil";
             if (namesql.Length > 0)
-                r.Add(new SQLiteParameter("@Name", "%" + uiTextBoxName.Text + "%"));
+                parameters.Add(new SQLiteParameter("@Name", "%" + uiTextBoxName.Text + "%"));
             if (phonesql.Length > 0)
-                r.Add(new SQLiteParameter("@Mobil", "%" + uiTextBoxTel.Text + "%"));
+                parameters.Add(new SQLiteParameter("@Mobil", "%" + uiTextBoxTel.Text + "%"));
 
             //获取完整记录
             string sql = $"Select count(*)  from Patient where (CheckTime>=@Start and CheckTime<@end or id=10000 or id=@PID)  {namesql} {phonesql} order by id desc";
 
             // The count must use the same WHERE clause and parameters as the page query below, or
             // the page list will not match the rows that can actually be fetched.
-            m_total = Convert.ToInt32(SQLiteHelper.ExecuteScalar(sql, r.ToArray()));
+            m_total = Convert.ToInt32(SQLiteHelper.ExecuteScalar(sql, parameters.ToArray()));
             // Every new search starts again from the first page.
             m_pageIndex = 0;
             // Ceiling division so a partial last page still counts: 45 rows at 20 per page gives 2
@@ -190,8 +190,8 @@ namespace ObroVel
             string limit = "limit " + (m_pageIndex * m_pageNum).ToString() + "," + m_pageNum;
             // Offset is page index times page size: the third page (index 2) skips 40 rows and
             // reads up to 20.
-            DataTable dt = SQLiteHelper.QueryTable($"Select Id,Name,Sex,Age,Mobil,CheckTime,Addr,DeviceName,Advice,Result,DeviceId from Patient where (CheckTime>=@Start and CheckTime<@end or id=10000 or id=@PID)  {namesql} {phonesql}  order by id desc  {limit}", r.ToArray(), "Patient");
-            string[] a = { "Id", MainForm.LoadResFromKey("LabName").Replace(":", ""),
+            DataTable dt = SQLiteHelper.QueryTable($"Select Id,Name,Sex,Age,Mobil,CheckTime,Addr,DeviceName,Advice,Result,DeviceId from Patient where (CheckTime>=@Start and CheckTime<@end or id=10000 or id=@PID)  {namesql} {phonesql}  order by id desc  {limit}", parameters.ToArray(), "Patient");
+            string[] titles = { "Id", MainForm.LoadResFromKey("LabName").Replace(":", ""),
                 MainForm.LoadResFromKey("LabSex").Replace(":", ""),
                 MainForm.LoadResFromKey("LabAge").Replace(":", ""),
                 MainForm.LoadResFromKey("LabPhone").Replace(":", ""),
@@ -205,7 +205,7 @@ namespace ObroVel
                  };
             // Header texts and the widths array are matched by position; keep both in the same
             // order when either changes.
-            gridUserControl1.GridBind(dt, a, new int[] { 0, 4, 4, 5, 7, 8, 8, 8, 5, 8, 8,7 },null);
+            gridUserControl1.GridBind(dt, titles, new int[] { 0, 4, 4, 5, 7, 8, 8, 8, 5, 8, 8,7 },null);
         }
 
         private void bufferedPanelMain_Paint(object sender, PaintEventArgs e)
@@ -312,7 +312,7 @@ namespace ObroVel
             // This rebuilds the filters from the current box contents and must stay in step with
             // roundButtonQuery_Click, since the page count came from that query.
             uiTextBoxName.Text = uiTextBoxName.Text.Trim();
-            List<SQLiteParameter> r = new List<SQLiteParameter> {
+            List<SQLiteParameter> parameters = new List<SQLiteParameter> {
                     new SQLiteParameter { ParameterName="@Start", Value=uiDatePickerStart.Value.Date, DbType=DbType.DateTime } ,
                     new SQLiteParameter { ParameterName="@end", Value=uiDatePickerEnd.Value.Date.AddDays(1), DbType=DbType.DateTime },
                     new SQLiteParameter { ParameterName="@PID", Value=PID ?? DBNull.Value }
@@ -320,17 +320,17 @@ namespace ObroVel
             string namesql = uiTextBoxName.Text.Length == 0 ? "" : "and name like @Name";
             string phonesql = uiTextBoxTel.Text.Length == 0 ? "" : "and Mobil like @Mobil";
             if (namesql.Length > 0)
-                r.Add(new SQLiteParameter("@Name", "%" + uiTextBoxName.Text + "%"));
+                parameters.Add(new SQLiteParameter("@Name", "%" + uiTextBoxName.Text + "%"));
             if (phonesql.Length > 0)
-                r.Add(new SQLiteParameter("@Mobil", "%" + uiTextBoxTel.Text + "%"));
+                parameters.Add(new SQLiteParameter("@Mobil", "%" + uiTextBoxTel.Text + "%"));
             // The items run 1..n, so the zero-based selected index is the page index: item "1" is
             // index 0.
             m_pageIndex = uiComboBoxPage.SelectedIndex;
 
             //获取获取的记录
             string limit = "limit " + (m_pageIndex * m_pageNum).ToString() + "," + m_pageNum;
-            DataTable dt = SQLiteHelper.QueryTable($"Select Id,Name,Sex,Age,Mobil,CheckTime,Addr,DeviceName,Advice,Result,DeviceId from Patient  where (CheckTime>=@Start and CheckTime<@end or id=10000 or id=@PID)  {namesql} {phonesql}  order by id desc {limit} ", r.ToArray(), "Patient");
-            string[] a = { "Id", MainForm.LoadResFromKey("LabName").Replace(":",""),
+            DataTable dt = SQLiteHelper.QueryTable($"Select Id,Name,Sex,Age,Mobil,CheckTime,Addr,DeviceName,Advice,Result,DeviceId from Patient  where (CheckTime>=@Start and CheckTime<@end or id=10000 or id=@PID)  {namesql} {phonesql}  order by id desc {limit} ", parameters.ToArray(), "Patient");
+            string[] titles = { "Id", MainForm.LoadResFromKey("LabName").Replace(":",""),
                     MainForm.LoadResFromKey("LabSex").Replace(":",""),
                     MainForm.LoadResFromKey("LabAge").Replace(":",""),
                     MainForm.LoadResFromKey("LabPhone").Replace(":",""),
@@ -342,7 +342,7 @@ namespace ObroVel
                     MainForm.LoadResFromKey("TreatmentPrinterTittle"),
                     MainForm.LoadResFromKey("StartCheck")
             };
-            gridUserControl1.GridBind(dt, a, new int[] { 0, 4, 4, 5, 7, 8, 8, 8, 5, 8, 8,7 },null);
+            gridUserControl1.GridBind(dt, titles, new int[] { 0, 4, 4, 5, 7, 8, 8, 8, 5, 8, 8,7 },null);
         }
     }
 }

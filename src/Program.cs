@@ -17,7 +17,7 @@ namespace ObroVel
         /// <summary>
         /// Show command 1 restores a minimized window to its normal size and place.
         /// </summary>
-        private const int WS_SHOWNORMAL = 1;
+        private const int SW_SHOWNORMAL = 1;
         [DllImport("User32.dll")]
         private static extern bool SetForegroundWindow(IntPtr hWnd);
 
@@ -86,7 +86,7 @@ namespace ObroVel
         {
             // MainWindowHandle is zero when the other process has no main window yet, so both
             // calls then have nothing to act on.
-            ShowWindowAsync(instance.MainWindowHandle, WS_SHOWNORMAL);  //显示
+            ShowWindowAsync(instance.MainWindowHandle, SW_SHOWNORMAL);  //显示
             SetForegroundWindow(instance.MainWindowHandle);             //放到前端
         }
 

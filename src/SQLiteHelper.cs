@@ -68,9 +68,9 @@ namespace ObroVel
                 // error.
                 SQLiteDataReader result = cmd.ExecuteReader();
                 result.Read();
-                bool flage = result.GetInt32(0) > 0;
+                bool exists = result.GetInt32(0) > 0;
                 result.Close();
-                return flage;
+                return exists;
             }
         }
 
@@ -189,9 +189,9 @@ namespace ObroVel
                 SQLiteDataReader Result = Cmd.ExecuteReader();
                 Result.Read();
                 // Only tables are counted, so a view or index with the same name does not match.
-                bool flage = Result.GetInt32(0) > 0;
+                bool exists = Result.GetInt32(0) > 0;
                 Result.Close();
-                return flage;
+                return exists;
             }
         }
 

@@ -23,10 +23,10 @@ namespace ObroVel.AppForm
             FormClosed += (s, e) => t.Dispose();
         }
 
-        private bool flag = true;
+        private bool shiftForward = true;
         private void Timer_Tick(object sender, EventArgs e)
         {
-            if (flag)
+            if (shiftForward)
             {
                 this.pictureBox1.Left += 10;
                 this.pictureBox1.Top += 10;
@@ -39,7 +39,7 @@ namespace ObroVel.AppForm
             }
             // Alternating the direction makes each pair of ticks cancel out, so the image returns
             // to its start every second.
-            flag = !flag;
+            shiftForward = !shiftForward;
         }
 
         protected override void Dispose(bool disposing)
