@@ -49,13 +49,13 @@ namespace ObroVel.VituralKey
             LastBtnClickTimeSpan = new TimeSpan(DateTime.Now.Ticks);
             while (true)
             {
-                int value2 = CaptureSDK.ReadDsp(IOStateAddress2, dspTimeOut);
-                Program.Loger.Info("new 3key Dsp 0x8200: 0x" + value2.ToString("X"));
+                int ioValue = CaptureSDK.ReadDsp(IOStateAddress2, dspTimeOut);
+                Program.Loger.Info("new 3key Dsp 0x8200: 0x" + ioValue.ToString("X"));
                 // The key bits are active-low: a cleared bit means pressed. Bit 0x0004 is key0,
                 // 0x0002 is key1 and 0x0001 is key2.
-                bool key0 = (value2 & 0x0004) == 0x0000;
-                bool key1 = (value2 & 0x0002) == 0x0000;
-                bool key2 = (value2 & 0x0001) == 0x0000;
+                bool key0 = (ioValue & 0x0004) == 0x0000;
+                bool key1 = (ioValue & 0x0002) == 0x0000;
+                bool key2 = (ioValue & 0x0001) == 0x0000;
                 // With two or more keys down, the whole cycle is skipped and no key state changes.
                 if ((key0 && key1) || (key0 && key2) || (key1 && key2))
                 {
