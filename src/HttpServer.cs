@@ -217,11 +217,6 @@ namespace ObroVel
 
                 thisBlockContentLength = int.Parse(System.Text.Encoding.Default.GetString(readbuffer).Replace
                     ("\r", "").Replace("\n", ""), System.Globalization.NumberStyles.AllowHexSpecifier);
-                // The zero-length chunk ends the body, whatever the size of the chunks before it.
-                if (thisBlockContentLength == 0)
-                {
-                    break;
-                }
 
                 byte[] content = new byte[thisBlockContentLength];
                 count = 0;
@@ -237,14 +232,9 @@ namespace ObroVel
                 {
                     count += ReadSome(ns, readbuffer, count, 2 - count);
                 }
-            } while (true);
-
-            // The blank line after the zero-length chunk's line.
-            count = 0;
-            while (count < 2)
-            {
-                count += ReadSome(ns, readbuffer, count, 2 - count);
-            }
+                // The zero-length chunk ends the body, whatever the size of the chunks before
+                // it; the line end read above is then the blank line that closes the body.
+            } while (thisBlockContentLength > 0);
 
             outFile.Close();
 

@@ -322,7 +322,8 @@ namespace ObroVel
 
 
             picEditControl1.OnSaved += EditPic_OnSaved;
-            picCompareControl1.OnSaved += PicCompareControl1_OnSaved;
+            // A compared picture is saved as an edited one is.
+            picCompareControl1.OnSaved += EditPic_OnSaved;
             picCompareControl1.OnClosed += PicCompareControl1_OnClosed;
 
             this.SetHintToToolButtons();
@@ -2417,16 +2418,6 @@ namespace ObroVel
         {
             AboutForm dlg = new AboutForm();
             dlg.ShowDialog();
-        }
-
-        private void PicCompareControl1_OnSaved(Bitmap img)
-        {
-            var box = AddMypicture(img, this.uiTextBoxName.Text);
-            // No box while a four-grid photo still waits for its other parts.
-            if (box != null)
-            {
-                PictureBox_OnSelected(box, new EventArgs());
-            }
         }
 
         private void PicCompareControl1_OnClosed()
